@@ -1,0 +1,125 @@
+using Blazorise;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Web.WebView2.WinForms;
+using CalbetoInventorCrmApi;
+using static System.Net.Mime.MediaTypeNames;
+using static System.Windows.Forms.VisualStyles.VisualStyleElement.ListView;
+using Microsoft.Web.WebView2.Core;
+
+namespace GalsaVan.Pages
+{
+	/// <summary>
+	/// Progress bar that measures its own elapsed time. While Running, an internal timer re-renders
+	/// it every IntervalSec seconds, so the shown seconds keep advancing without any parent
+	/// re-render.
+	/// </summary>
+	public class TbrProgressBar : ComponentBase
+	{
+		protected System.Threading.Timer    _intervalUpdateState;
+		protected DateTime _timestampStarted;
+		protected TimeSpan _elapsedTime;
+		protected bool     _Running;
+
+		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+		{
+			if (this.Visible)
+			{
+				__builder.OpenElement(0, "div");
+				__builder.AddAttribute(1, "onclick", new Action(() => { InvokeAsync(() => { StateHasChanged(); }); }));
+				__builder.OpenComponent<Blazorise.Progress>(2);
+				__builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+				{
+					__builder2.OpenComponent<Blazorise.ProgressBar>(4);
+					__builder2.AddComponentParameter(5, "Value", (object)((int?)((int)this.Value)));
+					// Error takes priority over Running, so a failed run stays red even if it is
+					// never stopped; a stopped run without error shows as success.
+					__builder2.AddComponentParameter(6, "Color", (object)((Error) ? (Blazorise.Color.Danger) : ((Running) ? Blazorise.Color.Default : Blazorise.Color.Success)));
+					__builder2.AddComponentParameter(7, "Animated", (object)(Running));
+					__builder2.AddComponentParameter(8, "Striped", (object)(Running));
+					__builder2.AddAttribute(9, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
+					{
+						var __builder4 = __builder3;
+						__builder4.AddContent(10, $"{ElapsedSeconds.TotalSeconds:F2} сек");
+					}));
+					__builder2.CloseComponent();
+				}));
+				__builder.CloseComponent();
+				__builder.CloseElement();
+			}
+		}
+
+		/// <summary>
+		/// The getter has a side effect: while running it refreshes _elapsedTime, so the last value
+		/// read remains valid after stopping.
+		/// </summary>
+		public TimeSpan ElapsedSeconds { get => _Running ? _elapsedTime = DateTime.Now - _timestampStarted
+																												 : _elapsedTime;
+		}
+		[Parameter]
+		public bool Visible { get; set; } = true;
+		/// <summary>
+		/// Not a parameter; it is read only when Running turns true. If it is null, the timer never
+		/// starts and the time shown updates only on other re-renders.
+		/// </summary>
+		public double? IntervalSec { get; set; } = 0.1;
+		[Parameter]
+		public double Value{ get; set; }
+		public bool Running
+		{
+			get => _Running;
+			set
+			{
+				// Only real transitions act, so setting true twice does not reset the start time
+				// or restart the timer.
+				if (_Running != value)
+				{
+					_Running = value;
+					if (_Running)
+					{
+						_timestampStarted = DateTime.Now;
+						if (this.IntervalSec is double intervalSec)
+							this._intervalUpdateState.Change(TimeSpan.FromSeconds(0), TimeSpan.FromSeconds(intervalSec));
+					}
+					else
+					{
+						// The elapsed time is frozen here so that ElapsedSeconds keeps reporting
+						// the final duration once stopped.
+						_elapsedTime = DateTime.Now - _timestampStarted;
+						this._intervalUpdateState.Change(Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
+					}
+					// Setters may run on timer or thread-pool threads, so rendering is marshalled
+					// through InvokeAsync.
+					InvokeAsync(() => { StateHasChanged(); });
+				}
+			}
+		}
+		bool _error;
+    public bool Error
+		{
+			get => _error;
+			set
+			{
+				if (_error != value)
+				{
+					_error = value;
+					InvokeAsync(() => { StateHasChanged(); });
+				}
+			}
+		}
+		[Parameter]
+		public Action OnTick { get; set; }
+
+		public TbrProgressBar()
+		{
+			// The timer is created disabled and started only by Running. OnTick is called from a
+			// thread-pool thread, not the renderer's.
+			this._intervalUpdateState = new((_) =>
+			{
+				InvokeAsync(() => { StateHasChanged(); });
+				OnTick?.Invoke();
+			}, null,
+							Timeout.InfiniteTimeSpan,
+							Timeout.InfiniteTimeSpan);
+		}
+	}
+}

@@ -1,0 +1,165 @@
+using Blazorise;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Web.WebView2.Core;
+using Microsoft.Web.WebView2.WinForms;
+using CalbetoInventorCrmApi;
+using GalsaVan.InventorWorker;
+using System.Threading.Tasks;
+using static GalsaVan.InventorWorker.Task1AwaitingReadOccurrences;
+
+namespace GalsaVan.Pages
+{
+  /// <summary>
+  /// Modal dialog that runs ServiceOccurrenceReader.readOccurrences and shows the count read, the
+  /// percentage, the elapsed time and any error. Closing the popup cancels the read.
+  /// </summary>
+  public class TreeView1AwaitingReadOccurrences : ComponentBase
+  {
+
+		private TbrProgressBar tbrProgressBar;
+		private int tbrProgressBar_Value;
+		private TbrPopup popupWorking;
+		private string? exceptionText { get; set; }
+
+		private System.Threading.Timer intervalUpdateState;
+
+		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+		{
+			__builder.OpenComponent<TbrPopup>(0);
+			__builder.AddAttribute(1, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+			{
+				__builder2.AddMarkupContent(2, "<h3>Идёт считывание сборок из Инвентора в программу</h3>\n\t");
+				__builder2.AddContent(3, ServiceOccurrenceReader.lastWhyNotReadOccurrences.Value);
+				__builder2.AddMarkupContent(4, "\n\n\t<br>\n\n\tСчитано ");
+				__builder2.AddContent(5, ServiceOccurrenceReader.worker.enumeratedNow);
+				__builder2.AddContent(6, " / ");
+				__builder2.AddContent(7, ServiceOccurrenceReader.worker.enumeratedMax);
+				__builder2.AddMarkupContent(8, " сборок\n");
+				if (exceptionText != null)
+				{
+					__builder2.OpenElement(9, "div");
+					__builder2.OpenComponent<ErrorDiv>(10);
+					__builder2.AddAttribute(11, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
+					{
+						__builder3.AddMarkupContent(12, "\n\t\t\t\tНе получилось сделать потому, что ошибка:\n\t\t\t\t<hr>\n\t\t\t\t");
+						__builder3.OpenElement(13, "pre");
+						__builder3.AddContent(14, exceptionText);
+						__builder3.CloseElement();
+					}));
+					__builder2.CloseComponent();
+					__builder2.AddMarkupContent(15, "\n\n\t\t\t");
+					__builder2.OpenComponent<Blazorise.Button>(16);
+					__builder2.AddComponentParameter(17, "class", "button-29");
+					__builder2.AddComponentParameter(18, "style", "width:100%;background:red;");
+					__builder2.AddComponentParameter(19, "disabled", false);
+					__builder2.AddComponentParameter(20, "onclick", new Func<Task>(() => Close()));
+					__builder2.AddComponentParameter(21, "title", "Закрыть");
+					__builder2.AddAttribute(22, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
+					{
+						__builder3.AddMarkupContent(23, "<div class=\"divIconCancel\"></div>&nbsp;\n\t\t\t\tЗакрыть окно\n\t\t\t");
+					}));
+					__builder2.CloseComponent();
+					__builder2.CloseElement();
+				}
+				__builder2.OpenComponent<Blazorise.Div>(24);
+				__builder2.AddComponentParameter(25, "style", "font-size:500%");
+				__builder2.AddAttribute(26, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
+				{
+					__builder3.OpenComponent<TbrProgressBar>(27);
+					__builder3.AddComponentParameter(28, "Value", (object)((double)tbrProgressBar_Value));
+					__builder3.AddComponentParameter(29, "Visible", (object)true);
+					__builder3.AddComponentReferenceCapture(30, (__value) => { tbrProgressBar = (TbrProgressBar)__value; });
+					__builder3.CloseComponent();
+				}));
+				__builder2.CloseComponent();
+			}));
+			__builder.AddComponentReferenceCapture(31, (__value) => { popupWorking = (TbrPopup)__value; });
+			__builder.CloseComponent();
+		}
+
+		public async Task Show(bool redraw=true)
+		{
+			await popupWorking.Open(redraw);
+			// This timer recomputes the percentage every 0.1 s. It is created in the first render,
+			// so Show must not be called before then.
+			intervalUpdateState.Change(TimeSpan.FromSeconds(0), TimeSpan.FromSeconds(0.1));
+			tbrProgressBar.Running = true;
+		}
+
+		public async Task Close(bool redraw=true)
+		{
+			intervalUpdateState.Change(Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
+			tbrProgressBar.Running = false;
+			// Close can be reached twice, once from the read finishing and once from the user, so
+			// a failing popup close is ignored.
+			try
+			{
+				await popupWorking.Close(redraw);
+			}
+			catch (Exception) {}
+			if(redraw)
+				await InvokeAsync(() => { StateHasChanged(); });
+		}
+
+		CancellationTokenSource cancellationTokenSource = new();
+		public async Task doWork()
+		{
+			// Each run gets a fresh source because afterClose cancels the previous one for good;
+			// the field is read when the popup closes.
+			cancellationTokenSource = new();
+			// Show is given redraw=false here, and the first timer tick re-renders immediately
+			// anyway.
+			await Show(false);
+			await Task.Run(async () =>
+			{
+				try{
+					await ServiceOccurrenceReader.readOccurrences(cancellationTokenSource.Token);
+					await Close();
+				} catch(Exception e)
+				{
+					// On cancellation the popup is closed and the exception rethrown out of
+					// Task.Run, which faults the task doWork awaits. Other errors keep the popup
+					// open with the message and a close button.
+					if(e is OperationCanceledException)
+					{
+						await Close();
+						throw;
+					}
+					this.exceptionText = e.Message;
+				}
+			});
+		}
+
+		protected override async Task OnInitializedAsync()
+		{
+		}
+
+
+		protected override async Task OnAfterRenderAsync(bool firstRender)
+		{
+
+			if (firstRender)
+			{
+				popupWorking.afterClose = (() =>
+				{
+					cancellationTokenSource.Cancel();
+				});
+				intervalUpdateState = new System.Threading.Timer(async (_) =>
+				{
+					// When the max is zero nothing has been enumerated yet, which avoids dividing
+					// by zero. The integer math truncates: 7 of 9 gives 700 / 9 = 77.
+					if (ServiceOccurrenceReader.worker.enumeratedMax == 0)
+						tbrProgressBar_Value = 0;
+					else
+						tbrProgressBar_Value = 100 * ServiceOccurrenceReader.worker.enumeratedNow / ServiceOccurrenceReader.worker.enumeratedMax;
+					// The timer callback runs off the render thread, so the re-render goes through
+					// InvokeAsync.
+					InvokeAsync(() => { StateHasChanged(); });
+				},
+				null,
+				Timeout.InfiniteTimeSpan,
+				Timeout.InfiniteTimeSpan);
+			}
+		}
+	}
+}

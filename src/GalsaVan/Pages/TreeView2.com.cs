@@ -1,0 +1,15 @@
+using Microsoft.AspNetCore.Components.Web;
+
+using Microsoft.AspNetCore.Components;
+using Microsoft.Web.WebView2.Core;
+using GalsaVan.InventorWorker;
+
+namespace GalsaVan.Pages;
+
+/// <summary>
+/// Empty component with no markup or logic of its own.
+/// </summary>
+public class TreeView2 : ComponentBase
+{
+	
+}

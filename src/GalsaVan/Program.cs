@@ -3,7 +3,7 @@ using GalsaVan.InventorWorker;
 using GalsaVan.LocalServer;
 using GalsaVan.LongStorage;
 using GalsaVan.RestApi;
-using GalsaVan.RestApi.Services;
+using static GalsaVan.RestApi.Services;
 using GalsaVan.Version;
 using System.Collections.Specialized;
 using System.Diagnostics;

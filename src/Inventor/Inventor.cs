@@ -481,7 +481,7 @@ namespace Inventor
         /// it and handle a failed cast.
         /// </summary>
         [DispId(67113270)]
-        object Document
+        dynamic Document
         {
             [MethodImpl(MethodImplOptions.InternalCall | MethodImplOptions.PreserveSig)]
             [DispId(67113270)]

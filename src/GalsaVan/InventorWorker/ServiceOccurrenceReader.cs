@@ -1,6 +1,5 @@
 using Inventor;
 using QRCoder;
-using GalsaVan.DataStorages;
 using GalsaVan.Pages;
 using static GalsaVan.InventorWorker.ComponentOccurrencesEnumerator;
 
@@ -164,10 +163,10 @@ namespace GalsaVan.InventorWorker
 		/// </summary>
 		public static double getTimeoutWorkingSeconds()
 		{
-			return LibOthers.getUtcNowSeconds() - uptimeStart;
+			return TbrTimestamp.GetUtcNowSeconds() - uptimeStart;
 		}
 
-		public static async Task readOccurrences(CancellationToken cancellationToken, bool updateLiveData)
+		public static async Task readOccurrences(CancellationToken cancellationToken, bool updateLiveData = true)
 		{
 			try
 			{
@@ -176,7 +175,7 @@ namespace GalsaVan.InventorWorker
 				ServiceOccurrenceReader.clear();
 				worker.enumeratedMax = 0;
 				worker.enumeratedNow = 0;
-				uptimeStart = LibOthers.getUtcNowSeconds();
+				uptimeStart = TbrTimestamp.GetUtcNowSeconds();
 
 			lastWhyNotReadOccurrences.Value = "Начинаем считывание сборок";
 

@@ -1,7 +1,6 @@
 using Blazorise;
 using Microsoft.Extensions.Options;
 using GalsaVan.InventorWorker;
-using GalsaVan.DataStorages;
 using System.Collections.Concurrent;
 
 namespace GalsaVan.InventorWorker

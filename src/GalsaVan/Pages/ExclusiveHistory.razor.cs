@@ -4,9 +4,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using GalsaVan.GrpcNamespace;
 using GalsaVan.LongStorage;
-using GalsaVan.Pages.Messaging;
 using System.Text;
-using static GalsaVan.GrpcNamespace.GrpcServiceCalbetoInventor;
 using Blazorise;
 using System;
 

@@ -40,7 +40,7 @@ public class QrCodeRemoteAccess : ComponentBase
         }
 
         // The link carries the current remote session key.
-        Url = "https://auth.company.example/InventorCrmSessionToken.php?key=" + RemoteSessionStorage.RemoteSessionKey;
+        Url = RemoteSessionStorage.RemoteSessionLink;
         GenerateQrCode();
     }
 

@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using GalsaVan.Platform2;
-using GalsaVan.RestApi.Services;
+using static GalsaVan.RestApi.Services;
 using System;
 using System.Threading.Tasks;
 

@@ -1,10 +1,6 @@
 using Blazorise;
 using Microsoft.AspNetCore.Components;
-using Microsoft.Web.WebView2.WinForms;
-using CalbetoInventorCrmApi;
 using static System.Net.Mime.MediaTypeNames;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement.ListView;
-using Microsoft.Web.WebView2.Core;
 
 namespace GalsaVan.Pages
 {

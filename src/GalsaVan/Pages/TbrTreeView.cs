@@ -1,8 +1,6 @@
 using Blazorise;
 using Blazorise.DataGrid;
 using Microsoft.AspNetCore.Components;
-using Microsoft.Web.WebView2.WinForms;
-using CalbetoInventorCrmApi;
 using GalsaVan.InventorWorker;
 using System.Drawing.Text;
 using static System.Net.Mime.MediaTypeNames;

@@ -1,11 +1,7 @@
 using Blazorise;
 using Microsoft.AspNetCore.Components;
-using Microsoft.Web.WebView2.Core;
-using Microsoft.Web.WebView2.WinForms;
-using CalbetoInventorCrmApi;
 using GalsaVan.InventorWorker;
 using System.Threading.Tasks;
-using static GalsaVan.InventorWorker.Task1AwaitingReadOccurrences;
 
 namespace GalsaVan.Pages
 {

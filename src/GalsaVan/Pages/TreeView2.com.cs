@@ -1,7 +1,6 @@
 using Microsoft.AspNetCore.Components.Web;
 
 using Microsoft.AspNetCore.Components;
-using Microsoft.Web.WebView2.Core;
 using GalsaVan.InventorWorker;
 
 namespace GalsaVan.Pages;

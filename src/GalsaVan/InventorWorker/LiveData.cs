@@ -1,0 +1,37 @@
+using Inventor;
+
+namespace GalsaVan.InventorWorker
+{
+    /// <summary>
+    /// What Inventor has now, looked at every second: each value raises eventChange only when it changes.
+    /// </summary>
+    public static class LiveData
+    {
+        public static readonly SuperVar2<Inventor.Application?> inventorApplication2 = new();
+        public static readonly SuperVar2<bool> inventorApplicationConnected2 = new();
+        public static readonly SuperVar2<AssemblyDocument?> activeAssemblyDocument2 = new();
+
+        private static System.Threading.Timer? timer;
+
+        public static void setup()
+        {
+            timer ??= new System.Threading.Timer(_ => update(), null, TimeSpan.Zero, TimeSpan.FromSeconds(1));
+        }
+
+        private static void update()
+        {
+            try
+            {
+                var application = InventorApplicationsService.inventorApplications.FirstOrDefault();
+                var document = application?.ActiveDocument;
+                inventorApplication2.Value = application;
+                inventorApplicationConnected2.Value = application != null;
+                activeAssemblyDocument2.Value = document?.DocumentType == DocumentTypeEnum.kAssemblyDocumentObject ? (AssemblyDocument)document : null;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("Не удалось прочитать состояние Инвентора: " + e.Message);
+            }
+        }
+    }
+}

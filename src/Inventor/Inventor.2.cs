@@ -6,7 +6,6 @@ namespace Inventor
     /// </summary>
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.Guid("5DF86024-6B16-11D3-B794-0060B0F159EF")]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Reflection.DefaultMember("Item")]
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface ComponentOccurrences : System.Collections.IEnumerable
@@ -31,7 +30,6 @@ namespace Inventor
 
     [System.Runtime.InteropServices.ComImport]
     [System.Runtime.InteropServices.Guid("EF562DD1-92FA-11D4-8DE0-0010B541CAA8")]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Reflection.DefaultMember("Item")]
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     public interface ComponentOccurrencesEnumerator : System.Collections.IEnumerable
@@ -78,7 +76,6 @@ namespace Inventor
     }
 
     [System.Runtime.InteropServices.ComImport]
-    [System.Runtime.InteropServices.TypeIdentifier]
     [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
     [System.Runtime.InteropServices.Guid("4A60CB5E-1EE8-4180-A801-194704F3021E")]
     [System.Reflection.DefaultMember("Type")]

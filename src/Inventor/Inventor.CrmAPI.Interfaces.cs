@@ -39,7 +39,6 @@ namespace Inventor
     /// </summary>
     [System.Runtime.InteropServices.Guid("70109AA0-63C1-11D2-B78B-0060B0EC020B")]
     [DefaultMember("Type")]
-    [TypeIdentifier]
     [ComImport]
     [System.Runtime.InteropServices.InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface Application

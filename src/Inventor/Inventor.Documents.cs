@@ -6,13 +6,13 @@ namespace Inventor
 {
     // Declarations written from the program's callers, with only the members it calls. Their GUIDs
     // are this project's own and were not checked against Inventor's type library; members are
-    // bound by name through IDispatch.
+    // bound by name through IDispatch. Like the interfaces the Inventor stand-in implements, they
+    // carry no TypeIdentifier, which would hide them from every other assembly.
 
     /// <summary>
     /// The program reads no value of it, so no member is declared.
     /// </summary>
     [Guid("8C1C9F54-3C42-4F4B-9B4A-6E2B5D0B7A01")]
-    [TypeIdentifier("d98a091d-3a0f-4c3e-b36e-61f62068d488", "Inventor.ObjectTypeEnum")]
     public enum ObjectTypeEnum
     {
     }
@@ -21,7 +21,6 @@ namespace Inventor
     /// The values cross COM as plain integers and are Inventor's own.
     /// </summary>
     [Guid("8C1C9F54-3C42-4F4B-9B4A-6E2B5D0B7A02")]
-    [TypeIdentifier("d98a091d-3a0f-4c3e-b36e-61f62068d488", "Inventor.DocumentTypeEnum")]
     public enum DocumentTypeEnum
     {
         kUnknownDocumentObject = 12289,
@@ -33,7 +32,6 @@ namespace Inventor
     [ComImport]
     [Guid("8C1C9F54-3C42-4F4B-9B4A-6E2B5D0B7A03")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface _Document
     {
         DocumentTypeEnum DocumentType { [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)] get; }
@@ -54,7 +52,6 @@ namespace Inventor
     [ComImport]
     [Guid("8C1C9F54-3C42-4F4B-9B4A-6E2B5D0B7A04")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface Documents : System.Collections.IEnumerable
     {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
@@ -72,7 +69,6 @@ namespace Inventor
     [ComImport]
     [Guid("8C1C9F54-3C42-4F4B-9B4A-6E2B5D0B7A05")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface DocumentsEnumerator : System.Collections.IEnumerable
     {
         [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)]
@@ -84,7 +80,6 @@ namespace Inventor
     [ComImport]
     [Guid("8C1C9F54-3C42-4F4B-9B4A-6E2B5D0B7A06")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface ComponentOccurrence
     {
         string Name { [MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.InternalCall)][return: MarshalAs(UnmanagedType.BStr)] get; }
@@ -100,7 +95,6 @@ namespace Inventor
     [ComImport]
     [Guid("8C1C9F54-3C42-4F4B-9B4A-6E2B5D0B7A07")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
-    [TypeIdentifier]
     public interface ObjectCollection
     {
     }

@@ -270,7 +270,6 @@ namespace Inventor
     [Guid("29F0D465-C114-11D2-B77F-0060B0F159EF")]
     [DefaultMember("Type")]
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
-    [TypeIdentifier]
     public interface AssemblyDocument
     {
         [DispId(0)]
@@ -473,7 +472,6 @@ namespace Inventor
     [ComImport]
     [Guid("5DF8601E-6B16-11D3-B794-0060B0F159EF")]
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
-    [TypeIdentifier]
     public interface ComponentDefinition
     {
         /// <summary>
@@ -494,7 +492,6 @@ namespace Inventor
     [ComImport]
     [Guid("AA044AA1-D685-11D3-B7A0-0060B0F159EF")]
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
-    [TypeIdentifier]
     public interface AssemblyComponentDefinition
     {
         [DispId(67113268)]

@@ -113,7 +113,6 @@ public interface PropertySets : System.Collections.IEnumerable
 [System.Runtime.InteropServices.Guid("189559A8-0C9B-4F77-93E9-8330AAAD7943")]
 [System.Runtime.InteropServices.InterfaceType((short)2)]
 [System.Runtime.InteropServices.ComImport]
-[System.Runtime.InteropServices.TypeIdentifier]
 public interface SelectSet : System.Collections.IEnumerable
 {
   /// <summary>
@@ -189,7 +188,6 @@ public enum ThumbnailSaveOptionEnum
 [System.Runtime.InteropServices.Guid("6BA435D7-BBD6-11D4-8DE6-0010B541CAA8")]
 [System.Runtime.InteropServices.InterfaceType((short)2)]
 [System.Runtime.InteropServices.ComImport]
-[System.Runtime.InteropServices.TypeIdentifier]
 public interface TransientObjects
 {
   [System.Runtime.CompilerServices.SpecialName]

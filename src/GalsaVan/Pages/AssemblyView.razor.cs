@@ -68,9 +68,11 @@ namespace GalsaVan.Pages
 
 		protected override async Task OnAfterRenderAsync(bool firstRender)
 		{
-			// This runs after every render, not only the first. It does not ask for a re-render,
-			// so fresh values appear on the next render.
+			// This runs after every render, not only the first. Only the first render asks for
+			// another, so the values read show at once; later ones appear on the next render.
 			reloadDataFromInventor();
+			if (firstRender)
+				StateHasChanged();
 		}
 
 		protected override async Task OnInitializedAsync()

@@ -1,5 +1,6 @@
 using System.Text;
 using System.Text.Json;
+using GalsaVan.LongStorage;
 
 namespace GalsaVan.RestApi
 {
@@ -19,6 +20,8 @@ namespace GalsaVan.RestApi
         /// </summary>
         public static void setup()
         {
+            if (Settings.restApiAddress != null)
+                sharedClient.BaseAddress = new Uri(Settings.restApiAddress);
             sharedClient.DefaultRequestHeaders.Accept.Clear();
             sharedClient.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
             sharedClient.DefaultRequestHeaders.Add("Accept-Encoding", "br; q = 1.0, gzip; q = 0.8, *; q = 0.1");

@@ -26,6 +26,8 @@ public class Query_vba1_service : RequestServiceTemplate
         // stored as the last sent set.
         Query_vba1.QueryObject qObject = new Query_vba1.QueryObject();
         countRequestBegin++;
+        countQueriesNow.Value++;
+        this.timestampBegin.Start();
         try
         {
             Query_vba1.ResponseObject? fileData = await Query_vba1.request(qObject, System.Threading.CancellationToken.None );
@@ -56,8 +58,7 @@ public class Query_vba1_service : RequestServiceTemplate
 
         this.lastRequestSeconds = this.timestampBegin.GetTimeoutSeconds();
         this.timestampBegin.Stop();
-        // The counter is decremented here but never incremented in this method. timestampBegin is
-        // stopped without being started here either.
+        this.timestampEnd.Start();
         countQueriesNow.Value--;
         CallEventOnChange();
     }

@@ -233,7 +233,7 @@ public partial class CalbetoAssemblyFileName
 			// possible version or as part of Other.
 			try
 			{
-				NumberLink = randomTempNumber;
+				SetNumberLink(randomTempNumber);
 				if (randomTempNumber.Length == 0) throw new System.Exception("Не может быть В без номера");
 				temp = temp.Substring(randomTempNumber.Length + 1);
 			} catch (System.Exception) { }

@@ -173,12 +173,12 @@ public class AssemblyInfoNode
         if(root.FullFileName == null) { return null; }
         if(this.FullFileName == null) { return null; }
         // GetRelativePath treats the root's FullFileName as a directory, so a sibling file in the
-        // same folder comes out as "..\\sub\\part.ipt". The "..\\" prefix is cut below, giving
-        // "sub\\part.ipt".
+        // same folder comes out as "..\\sub\\part.ipt". The "..\\" prefix (with this system's
+        // separator) is cut below, giving "sub\\part.ipt".
         string relativeName = Path.GetRelativePath(root.FullFileName, this.FullFileName);
         // Only one leading "..\\" is removed; files two or more levels above the root's folder
         // keep the remaining "..\\" parts.
-        if(relativeName.StartsWith("..\\"))
+        if(relativeName.StartsWith(".." + Path.DirectorySeparatorChar))
         {
             relativeName = relativeName.Substring(3);
         }

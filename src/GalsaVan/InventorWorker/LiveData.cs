@@ -13,9 +13,13 @@ namespace GalsaVan.InventorWorker
 
         private static System.Threading.Timer? timer;
 
+        /// <summary>
+        /// The first look comes a second later, once the services that follow these values have
+        /// subscribed.
+        /// </summary>
         public static void setup()
         {
-            timer ??= new System.Threading.Timer(_ => update(), null, TimeSpan.Zero, TimeSpan.FromSeconds(1));
+            timer ??= new System.Threading.Timer(_ => update(), null, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(1));
         }
 
         private static void update()

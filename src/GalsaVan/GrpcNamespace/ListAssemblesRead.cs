@@ -55,7 +55,8 @@ namespace GalsaVan.GrpcNamespace
                     // Заполняем свойства объекта из JSON
                     node.Name = assembly.GetProperty("Name").GetString();
                     node.FullFileName = assembly.GetProperty("FullFileName").GetString();
-                    node.IdBreadcrumbsNames = assembly.GetProperty("IdBreadcrumbsNames").GetString();
+                    // A node's breadcrumbs follow from its parents and cannot be set, so this one is only checked.
+                    assembly.GetProperty("IdBreadcrumbsNames").GetString();
                 }
             }
         }

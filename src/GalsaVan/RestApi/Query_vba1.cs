@@ -283,15 +283,16 @@ public class Query_vba1
                 addedCoincidences = newScanResult.whyDifference(new ResponseObject());
             }
 
-            // The balloon and the event fire only when coincidences disappeared and a handler is
-            // attached. A new coincidence on its own raises nothing.
+            // whyDifference lists what the argument has and this object lacks, so
+            // removedCoincidences holds the coincidences that are new in this response. The
+            // balloon and the event fire only for those, and only with a handler attached.
             if (removedCoincidences.Count != 0 && eventCoincidencesChange != null)
             {
                 Program.form1.notifyIcon1.ShowBalloonTip(30000, "Calbeto Inventor CRM. Внимание!",
                     "Открыт тот же документ на другом компьютере.",
                     ToolTipIcon.Warning);
-                // Added is passed first and removed second, so the handler receives them in the
-                // swapped constructor slots.
+                // The two lists swap names here too, so the handler gets the gone ones in Deleted
+                // and the new ones in Added.
                 eventCoincidencesChange(new CoincidencesChangedEventArgs(addedCoincidences, removedCoincidences));
             }
 

@@ -92,8 +92,8 @@ public static class RestApi
                 row = state.AnydeskTable.FirstOrDefault(row => row.AnydeskId == id);
                 subscribers = state.OrderSubscribers.GetValueOrDefault(user)?.ToList() ?? [];
             }
-            if (row == null) return Results.NotFound($"AnyDesk {id} нет в таблице.");
-            if (subscribers.Count == 0) return Results.NotFound($"Компьютер пользователя «{user}» не подписан на заказы.");
+            if (row == null) return Results.Text($"AnyDesk {id} нет в таблице.", statusCode: 404);
+            if (subscribers.Count == 0) return Results.Text($"Компьютер пользователя «{user}» не подписан на заказы.", statusCode: 404);
             foreach (var subscriber in subscribers)
                 subscriber.Writer.TryWrite(new AnydeskOrder { AnydeskId = row.AnydeskId, AnydeskPassword = row.AnydeskPassword, Fullscreen = fullscreen ?? false });
             return Results.Text($"Заказ отправлен: AnyDesk {id} для «{user}».");

@@ -11,12 +11,13 @@ namespace InventorStandIn
     {
         public Application() => Documents = new Documents(this);
 
-        /// <summary>A running Inventor, found by the program as COM would find it, with the file open.</summary>
+        /// <summary>A running Inventor, found by the program as COM would find it, with the files open
+        /// (separated as on PATH).</summary>
         public static Application Start(string? open)
         {
             var application = new Application();
-            if (!string.IsNullOrEmpty(open))
-                application.Documents.Open(open, true);
+            foreach (var file in (open ?? "").Split(System.IO.Path.PathSeparator, StringSplitOptions.RemoveEmptyEntries))
+                application.Documents.Open(file, true);
             GalsaVan.InventorWorker.InventorApplicationsService.inventorApplications.Add(application);
             return application;
         }

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Logging;
 
 namespace Microsoft.AspNetCore.Components.WebView.WindowsForms
 {
@@ -48,6 +49,7 @@ namespace Microsoft.AspNetCore.Components.WebView.WindowsForms
                 ApplicationName = appAssembly.GetName().Name,
                 ContentRootPath = AppContext.BaseDirectory,
             });
+            builder.Logging.SetMinimumLevel(LogLevel.Warning);
             builder.WebHost.UseStaticWebAssets();
             builder.WebHost.UseUrls(Environment.GetEnvironmentVariable("GALSAVAN_UI_URL") ?? "http://127.0.0.1:5080");
             foreach (var descriptor in WindowsFormsBlazorWebViewServiceCollectionExtensions.AppServices)

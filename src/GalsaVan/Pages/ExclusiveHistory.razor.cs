@@ -270,6 +270,7 @@ namespace GalsaVan.Pages
 				// Any failure, the remote call included, only shows its message above the grid;
 				// the rows from the previous load stay on screen.
 				errorText1=ex.Message;
+				await InvokeAsync(StateHasChanged);
 			}
 		}
 

@@ -95,7 +95,17 @@ namespace InventorStandIn
         public string RevisionId => File.GetLastWriteTimeUtc(FullFileName).Ticks.ToString("X");
         public string ModelStateName => "[Primary]";
         public bool IsModifiable => !new FileInfo(FullFileName).IsReadOnly;
-        public object Thumbnail => new Bitmap(64, 64);
+        public object Thumbnail
+        {
+            get
+            {
+                var picture = new Bitmap(64, 64);
+                using var graphics = Graphics.FromImage(picture);
+                graphics.Clear(Color.White);
+                graphics.DrawRectangle(Pens.Gray, 0, 0, 63, 63);
+                return picture;
+            }
+        }
 
         public void Close(bool SkipSave = false) => application.Documents.Close(this);
         public void Save() { }

@@ -60,6 +60,8 @@ namespace Microsoft.AspNetCore.Components.WebView.WindowsForms
             app.MapStaticAssets();
             app.MapRazorComponents<Shell>().AddInteractiveServerRenderMode().AddAdditionalAssemblies(appAssembly);
             app.StartAsync().GetAwaiter().GetResult();
+            // Before any page is shown the view is on its host page, the site's root.
+            view.WebView.Source = new Uri(app.Urls.First());
             Console.WriteLine("[window] pages served at " + string.Join(", ", app.Urls));
             return app;
         }

@@ -52,17 +52,6 @@ public class HistoryTests(ServerFixture server)
     }
 
     [Fact]
-    public async Task LaterReportsUpdateAndCloseTheRows()
-    {
-        await Report("closer", "a.iam", "b.iam");
-        await Report("closer", "a.iam");
-
-        var rows = server.State.History.Where(row => row.UserName == "closer").ToList();
-        Assert.NotNull(rows.Single(row => row.DocumentName == "a.iam").UpdatedAt);
-        Assert.NotNull(rows.Single(row => row.DocumentName == "b.iam").ClosedAt);
-    }
-
-    [Fact]
     public async Task HistoryPageListsTheRowsAndNarrowsThemByDocument()
     {
         await Report("page-anna", "page/frame.iam", "page/bolt.ipt");

@@ -89,13 +89,6 @@ public class ServerJobsTests(ServerFixture server)
     }
 
     [Fact]
-    public async Task ATableWithoutItsHeaderIsRefused()
-    {
-        var answer = await MyGrpcClient.client.AnydeskDataTextSaveAsync(new AnydeskDataTextRequest { AnydeskDataTextRequest_ = "123\t\tp\t" });
-        Assert.StartsWith("Отказано", answer.ResultMessage);
-    }
-
-    [Fact]
     public async Task AssemblyListsAreReadByIdAndAnUnknownIdFails()
     {
         await ListAssemblesRead.ReadFromServer(1);

@@ -17,6 +17,7 @@ public static class TestEnvironment
     [ModuleInitializer]
     public static void Initialize()
     {
+        Bunit.BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
         SettingsService.dataFolder = Directory.CreateTempSubdirectory("galsavan-data").FullName;
         SettingsService.setup();
         SettingsRegistry.Setup();

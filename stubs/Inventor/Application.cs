@@ -141,10 +141,10 @@ namespace InventorStandIn
         public bool Suppressed => false;
         public bool Enabled => true;
 
-        Document document => (Document)application.Documents.Open(file, false);
+        ComponentDefinition definition => new(application, (Document)application.Documents.Open(file, false));
 
-        public Inventor.ComponentDefinition Definition => new ComponentDefinition(application, document);
+        public Inventor.ComponentDefinition Definition => definition;
 
-        public ComponentOccurrencesEnumerator SubOccurrences => (Occurrences)new ComponentDefinition(application, document).Occurrences;
+        public ComponentOccurrencesEnumerator SubOccurrences => (Occurrences)definition.Occurrences;
     }
 }

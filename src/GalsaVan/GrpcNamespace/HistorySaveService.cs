@@ -12,8 +12,6 @@ namespace GalsaVan.GrpcNamespace
     /// </summary>
     public class HistorySaveService
     {
-        public static string? lastExceptionString;
-
         private static System.Threading.Timer? timer;
 
         public static bool OrderSavingHistoryDocumentsToServer
@@ -42,11 +40,10 @@ namespace GalsaVan.GrpcNamespace
                 foreach (Inventor._Document document in application.Documents)
                     request.DocumentNames.Add(document.FullFileName);
                 await client.HistorySaveAsync(request, deadline: DateTime.UtcNow.AddSeconds(3));
-                lastExceptionString = null;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                lastExceptionString = e.Message;
+                // The next turn reports again.
             }
         }
     }

@@ -11,7 +11,7 @@ namespace GalsaVan.InventorWorker
     {
         public static readonly ObservableCollection<Inventor.Application> inventorApplications = new();
 
-        private static bool comMissingSaid;
+        private static bool comMissing;
 
         private static readonly System.Threading.Timer searchTimer = new(_ => search(), null, TimeSpan.Zero, TimeSpan.FromSeconds(3));
 
@@ -30,6 +30,7 @@ namespace GalsaVan.InventorWorker
                     try { _ = application.MainFrameHWND; }
                     catch (Exception) { inventorApplications.Remove(application); }
                 }
+                if (comMissing) return;
                 try
                 {
                     if (CLSIDFromProgID("Inventor.Application", out var clsid) != 0) return;
@@ -39,8 +40,7 @@ namespace GalsaVan.InventorWorker
                 }
                 catch (Exception e) when (e is DllNotFoundException or EntryPointNotFoundException or PlatformNotSupportedException)
                 {
-                    if (comMissingSaid) return;
-                    comMissingSaid = true;
+                    comMissing = true;
                     Console.WriteLine("COM недоступен: запущенный Autodesk Inventor не найти.");
                 }
             }

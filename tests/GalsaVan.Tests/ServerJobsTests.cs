@@ -40,7 +40,7 @@ public class ServerJobsTests(ServerFixture server)
     }
 
     [Fact]
-    public async Task AnOrderThroughTheServerOpensAnyDesk()
+    public async Task AnOrderThroughTheServerOpensAnyDeskAlsoUnderANameChangedWhileSubscribed()
     {
         TestEnvironment.PutOnPath("AnyDesk");
         var log = Path.GetTempFileName();
@@ -59,6 +59,12 @@ public class ServerJobsTests(ServerFixture server)
         await TestEnvironment.WaitFor(() => File.ReadAllText(log).Contains("password"), "AnyDesk to be started");
         Assert.Contains("AnyDesk --with-password --fullscreen 123456789 password: secret pass", File.ReadAllText(log));
         Assert.Contains(AskAnydeskOrdersFunc.LastMessages, line => line.Contains("123456789"));
+
+        Settings.userName.Value = "renamed-user";
+        await TestEnvironment.WaitFor(() => server.State.OrderSubscribers.GetValueOrDefault("renamed-user")?.Count > 0, "the subscription under the new name");
+        await TestEnvironment.WaitFor(() => server.State.OrderSubscribers["orders-user"].Count == 0, "the old subscription to end");
+        Assert.True((await http.PostAsync($"{server.RestAddress}/anydesk_order?user=renamed-user&id=123456789", null)).IsSuccessStatusCode);
+        await TestEnvironment.WaitFor(() => File.ReadAllText(log).Contains("AnyDesk --with-password 123456789 password: secret pass"), "AnyDesk for the new name");
     }
 
     [Fact]

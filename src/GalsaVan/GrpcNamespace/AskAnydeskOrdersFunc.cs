@@ -8,7 +8,8 @@ namespace GalsaVan.GrpcNamespace
 {
     /// <summary>
     /// Keeps this computer subscribed to the server's AnyDesk orders and opens AnyDesk for each.
-    /// A failed or ended subscription is made again after a pause.
+    /// A failed or ended subscription is made again after a pause, and a changed user name
+    /// ends the subscription and makes it again under the new name.
     /// </summary>
     public class AskAnydeskOrdersFunc
     {
@@ -24,6 +25,13 @@ namespace GalsaVan.GrpcNamespace
         public static void setup()
         {
             if (cts != null) return;
+            Settings.userName.eventChange += (_, _) => subscribe();
+            subscribe();
+        }
+
+        private static void subscribe()
+        {
+            cts?.Cancel();
             cts = new CancellationTokenSource();
             _ = loop(cts.Token);
         }

@@ -56,6 +56,7 @@ namespace GalsaVan
             GetSessionFunc.setup();
             AskAnydeskOrdersFunc.setup();
             InventorApplicationsService.inventorApplications.CollectionChanged += InventorApplications_CollectionChanged;
+            Query_vba1.eventCoincidencesChange += Query_vba1_eventCoincidencesChange;
             ServiceFindReplaceAssembles.setup();
             HistorySaveService.OrderSavingHistoryDocumentsToServer = true;
 
@@ -67,6 +68,11 @@ namespace GalsaVan
 
 
         private static void InventorApplications_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e)
+        {
+        }
+
+
+        private static void Query_vba1_eventCoincidencesChange(Query_vba1.CoincidencesChangedEventArgs e)
         {
         }
 

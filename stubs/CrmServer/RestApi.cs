@@ -50,15 +50,18 @@ public static class RestApi
             });
         });
 
-        // Every document of every user's last report, with the fields both of the program's readers take.
-        app.MapPost("/vba1GetAllOpenedDocuments.json", () =>
+        // Every document of each user's last report no older than the query's maxOldSeconds, with
+        // the fields both of the program's readers take.
+        app.MapPost("/vba1GetAllOpenedDocuments.json", async (HttpRequest http) =>
         {
+            var query = await JsonNode.ParseAsync(http.Body) ?? new JsonObject();
+            var maxOldSeconds = (ulong?)query["maxOldSeconds"] ?? 60;
             var rows = new JsonArray();
             lock (state)
                 foreach (var ((user, document), id) in state.Vba1DocumentIds)
                 {
                     var report = state.Vba1Reports[user];
-                    if (!report.VisibleDocuments.Contains(document)) continue;
+                    if (!report.VisibleDocuments.Contains(document) || (DateTime.UtcNow - report.At).TotalSeconds > maxOldSeconds) continue;
                     var openedBy = state.Vba1Reports.Count(pair => pair.Value.VisibleDocuments.Contains(document));
                     rows.Add(new JsonObject
                     {

@@ -1,6 +1,10 @@
 using System.Net.Http;
+using System.Net.Http.Json;
+using System.Reflection;
 using System.Text.Json;
+using GalsaVan.InventorWorker;
 using GalsaVan.Libs;
+using GalsaVan.LongStorage;
 using GalsaVan.RestApi;
 
 namespace GalsaVan.Tests;
@@ -12,36 +16,42 @@ public class RestApiTests(ServerFixture server)
         => new Query_vba1.QueryObject { userName = user, maxOldSeconds = 60, visibleDocuments = documents.ToList() };
 
     [Fact]
-    public async Task ANewCoincidenceIsAnnouncedWithABalloonTip()
+    public async Task ANewCoincidenceWithADocumentOpenInInventorIsAnnouncedWithABalloonTip()
     {
-        Query_vba1.CoincidencesChangedEventArgs? changed = null;
-        Query_vba1.CoincidencesChangedEventHandler handler = e => changed = e;
+        const string balloon = "Открыт тот же документ на другом компьютере";
+        var handler = typeof(Program).GetMethod("Query_vba1_eventCoincidencesChange", BindingFlags.NonPublic | BindingFlags.Static)!
+            .CreateDelegate<Query_vba1.CoincidencesChangedEventHandler>();
         Query_vba1.eventCoincidencesChange += handler;
+        var document = Path.Combine(Directory.CreateTempSubdirectory("open").FullName, "shared.iam");
+        File.WriteAllText(document, "");
+        var application = InventorStandIn.Application.Start(document);
+        LiveData.setup();
+        Settings.userName.Value = "rest-me";
+        using var http = new HttpClient();
+        Task otherComputerReports(params string[] documents) => http.PostAsync($"{server.RestAddress}/vba1.json", JsonContent.Create(Report("rest-other", documents)));
+        var service = Services.query_vba1_service;
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);
         try
         {
-            await Query_vba1.request(Report("rest-me", "mine.ipt"), CancellationToken.None);
-            await Query_vba1.request(Report("rest-other", "shared.iam"), CancellationToken.None);
-            Assert.Null(changed);
+            await TestEnvironment.WaitFor(() => LiveData.inventorApplication2.Value == application, "Inventor");
+            await service.readJson2();
+            await otherComputerReports(document);
+            await service.readJson2();
+            Assert.Contains("Принято документов: 1, совпадений: 1", service.textResult);
+            Assert.Contains(balloon, output.ToString());
 
-            var response = await Query_vba1.request(Report("rest-me", "shared.iam", "mine.ipt"), CancellationToken.None);
-            var coincidence = Assert.Single(response!.coincidences);
-            Assert.Equal(("rest-other", "shared.iam"), (coincidence.userName, coincidence.docName));
-            Assert.Equal("shared.iam", Assert.Single(changed!.Added).docName);
-            Assert.Empty(changed.Deleted);
-            Assert.Contains("Открыт тот же документ на другом компьютере", output.ToString());
-
-            changed = null;
-            await Query_vba1.request(Report("rest-other"), CancellationToken.None);
-            Assert.Empty((await Query_vba1.request(Report("rest-me", "shared.iam"), CancellationToken.None))!.coincidences);
-            Assert.Null(changed);
+            await otherComputerReports();
+            await service.readJson2();
+            Assert.Contains("совпадений: 0", service.textResult);
+            Assert.Equal(2, output.ToString().Split(balloon).Length);
         }
         finally
         {
             Console.SetOut(console);
             Query_vba1.eventCoincidencesChange -= handler;
+            InventorApplicationsService.inventorApplications.Remove(application);
         }
     }
 

@@ -5,6 +5,7 @@ using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using GalsaVan.InventorWorker;
 using GalsaVan.LongStorage;
 
 namespace GalsaVan.RestApi;
@@ -18,14 +19,14 @@ public class Query_vba1
     public class QueryObject
     {
         /// <summary>
-        /// Settings are read when the object is built, so a later settings change applies from the
-        /// next query object on.
+        /// Settings and the documents Inventor shows are read when the object is built, so a later
+        /// change applies from the next query object on.
         /// </summary>
         public QueryObject()
         {
             maxOldSeconds = Settings.timeoutOtherComputerDisconnected.Value == null ? null : (ulong)Settings.timeoutOtherComputerDisconnected.Value;
             userName = Settings.userName.Value;
-            visibleDocuments = new List<string>();
+            visibleDocuments = LiveData.inventorApplication2.Value?.Documents.VisibleDocuments.Cast<Inventor._Document>().Select(document => document.FullFileName).ToList() ?? new List<string>();
         }
         
         /// <summary>

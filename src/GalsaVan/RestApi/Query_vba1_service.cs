@@ -22,8 +22,8 @@ public class Query_vba1_service : RequestServiceTemplate
    
     public async Task readJson2()
     {
-        // This instance is built fresh and still has an empty visibleDocuments list when it is
-        // stored as the last sent set.
+        // This instance is built fresh with the documents Inventor shows now, and is stored as the
+        // last sent set.
         Query_vba1.QueryObject qObject = new Query_vba1.QueryObject();
         countRequestBegin++;
         countQueriesNow.Value++;

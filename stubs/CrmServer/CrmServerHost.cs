@@ -18,8 +18,11 @@ public static class CrmServerHost
             kestrel.Listen(System.Net.IPAddress.Loopback, restPort, listen => listen.Protocols = HttpProtocols.Http1);
         });
         builder.Services.AddGrpc();
+        // The REST replies are compressed when the request's Accept-Encoding allows it.
+        builder.Services.AddResponseCompression();
         builder.Services.AddSingleton(new CrmState(listsFolder ?? Path.Combine(AppContext.BaseDirectory, "lists")));
         var app = builder.Build();
+        app.UseResponseCompression();
         app.MapGrpcService<GreeterService>();
         RestApi.Map(app);
         return app;

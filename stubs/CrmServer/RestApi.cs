@@ -51,7 +51,8 @@ public static class RestApi
         });
 
         // Every document of each user's last report no older than the query's maxOldSeconds, with
-        // the fields both of the program's readers take.
+        // the fields both of the program's readers take; all are still open, so they have no
+        // closing time and no opened seconds yet.
         app.MapPost("/vba1GetAllOpenedDocuments.json", async (HttpRequest http) =>
         {
             var query = await JsonNode.ParseAsync(http.Body) ?? new JsonObject();
@@ -78,7 +79,7 @@ public static class RestApi
                         ["countAnotherOpened"] = openedBy - 1,
                         ["isThisOpenCollision"] = openedBy > 1 ? 1 : 0,
                         ["documentaPathAndName"] = document,
-                        ["openedCounterSeconds"] = (DateTime.UtcNow - report.At).TotalSeconds,
+                        ["openedCounterSeconds"] = null,
                     });
                 }
             return Results.Json(new JsonObject { ["allDocuments"] = rows });

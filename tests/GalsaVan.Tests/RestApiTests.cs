@@ -42,10 +42,16 @@ public class RestApiTests(ServerFixture server)
             Assert.Contains("Принято документов: 1, совпадений: 1", service.textResult);
             Assert.Contains(balloon, output.ToString());
 
+            // An answer that could not be read leaves no last result, so the next one's
+            // coincidences are new again.
+            Query_vba1.LastResponseResult.Value = null;
+            await service.readJson2();
+            Assert.Equal(3, output.ToString().Split(balloon).Length);
+
             await otherComputerReports();
             await service.readJson2();
             Assert.Contains("совпадений: 0", service.textResult);
-            Assert.Equal(2, output.ToString().Split(balloon).Length);
+            Assert.Equal(3, output.ToString().Split(balloon).Length);
         }
         finally
         {

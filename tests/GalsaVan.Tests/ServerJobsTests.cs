@@ -99,6 +99,7 @@ public class ServerJobsTests(ServerFixture server)
     {
         await ListAssemblesRead.ReadFromServer(1);
         Assert.Contains("frame.iam", ListAssemblesRead.LastResponse!.JsonScheme);
+        Assert.Equal(["top.iam", "frame.iam"], InventorWorker.ServiceOccurrenceReader.lastAssemblyOccurrences.Select(node => node.Name));
 
         var error = await Assert.ThrowsAsync<Exception>(() => ListAssemblesRead.ReadFromServer(404));
         Assert.Contains("NotFound", error.Message);

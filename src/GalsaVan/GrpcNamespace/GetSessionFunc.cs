@@ -35,8 +35,8 @@ namespace GalsaVan.GrpcNamespace
                 _serviceEnabled = value;
                 if (_serviceEnabled)
                 {
-                    // A cancelled source stays cancelled, so each enable needs a new one. The loop
-                    // reads cts on every pass.
+                    // A cancelled source stays cancelled, so each enable needs a new one. Each loop
+                    // keeps the token of the enable that started it.
                     cts = new CancellationTokenSource();
                     loop(); // когда отключаем то это отключается асинхронно, но нам пофиг
                 }
@@ -57,19 +57,20 @@ namespace GalsaVan.GrpcNamespace
 
         static async Task loop()
         {
-            while (!cts.Token.IsCancellationRequested)
+            var token = cts.Token;
+            while (!token.IsCancellationRequested)
             {
                 try
                 {
                     lastExceptionString = null;
-                    await GetSessionFunc.ReadFromServer(cts.Token);
+                    await GetSessionFunc.ReadFromServer(token);
                 }
                 catch (Exception e)
                 {
                     lastExceptionString = e.Message;
                 }
                 // On cancel this delay throws OperationCanceledException, which ends the loop.
-                await Task.Delay(3000, cts.Token);
+                await Task.Delay(3000, token);
             }
         }
 

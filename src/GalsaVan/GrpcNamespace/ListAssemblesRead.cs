@@ -45,6 +45,7 @@ namespace GalsaVan.GrpcNamespace
 
                 // Получаем массив ListSelectedAssembles
                 JsonElement selectedAssembles = root.GetProperty("listSelectedAssembles");
+                var nodes = new List<AssemblyInfoNode>();
 
                 // Проходим по каждому элементу массива
                 foreach (JsonElement assembly in selectedAssembles.EnumerateArray())
@@ -57,7 +58,9 @@ namespace GalsaVan.GrpcNamespace
                     node.FullFileName = assembly.GetProperty("FullFileName").GetString();
                     // A node's breadcrumbs follow from its parents and cannot be set, so this one is only checked.
                     assembly.GetProperty("IdBreadcrumbsNames").GetString();
+                    nodes.Add(node);
                 }
+                ServiceOccurrenceReader.lastAssemblyOccurrences = nodes;
             }
         }
     }

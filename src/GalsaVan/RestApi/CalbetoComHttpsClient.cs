@@ -9,7 +9,8 @@ namespace GalsaVan.RestApi
     /// </summary>
     class CalbetoComHttpsClient
     {
-        public static HttpClient sharedClient = new()
+        // Replies compressed as setup's Accept-Encoding allows are decompressed here.
+        public static HttpClient sharedClient = new(new HttpClientHandler { AutomaticDecompression = System.Net.DecompressionMethods.All })
         {
             BaseAddress = new Uri(@"https://auth.crm-service.example"),
         };

@@ -272,8 +272,8 @@ public class Query_vba1
             newScanResult.importJson(jsonStringResult);
             List<ResponseObject.Coincidence> removedCoincidences = new List<ResponseObject.Coincidence>();
             List<ResponseObject.Coincidence> addedCoincidences = new List<ResponseObject.Coincidence>();
-            // On the first response, or after a failed one, everything counts as added and nothing
-            // as removed.
+            // On the first response, or after a failed one, every coincidence is new and none is
+            // gone.
             if (LastResponseResult.Value != null)
             {
                 removedCoincidences = LastResponseResult.Value.whyDifference(newScanResult);
@@ -281,7 +281,7 @@ public class Query_vba1
             }
             else
             {
-                addedCoincidences = newScanResult.whyDifference(new ResponseObject());
+                removedCoincidences = new ResponseObject().whyDifference(newScanResult);
             }
 
             // whyDifference lists what the argument has and this object lacks, so

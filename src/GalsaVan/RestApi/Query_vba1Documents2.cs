@@ -45,8 +45,7 @@ public class Query_vba1Documents2
             countAnotherOpened = (UInt32?)ParseJson.jsonParseUInt64null(doc, "countAnotherOpened");
             isThisOpenCollision = (UInt16?)ParseJson.jsonParseUInt64null(doc, "isThisOpenCollision");
             documentaPathAndName = doc.GetProperty("documentaPathAndName").GetString() ?? throw new Exception("No Username err 039");
-            // This uses the non-null parser, although the field is nullable.
-            openedCounterSeconds = ParseJson.jsonParseDouble(doc, "openedCounterSeconds");
+            openedCounterSeconds = ParseJson.jsonParseDoublenull(doc, "openedCounterSeconds");
             userName = doc.GetProperty("userName").GetString() ?? throw new Exception("No Username err 039"); 
         }
     }

@@ -6,10 +6,11 @@ public class Query_vba1_service : RequestServiceTemplate
 {
     public void setup()
     {
-        // Fires immediately and then every second. A request slower than one second overlaps the
-        // next one. Exceptions are swallowed so the timer keeps running.
+        // Fires immediately and then every second; a tick while a request still runs is skipped.
+        // Exceptions are swallowed so the timer keeps running.
         timer = new System.Threading.Timer(async (e) =>
         {
+            if (Services.query_vba1_service.countQueriesNow.Value != 0) return;
             try
             {
                 await Services.query_vba1_service.readJson2();
@@ -43,6 +44,8 @@ public class Query_vba1_service : RequestServiceTemplate
             textResult = text;
 
             countRequestEndOk++;
+            hiddenError = true;
+            hiddenOk = false;
             // Stored only after success. A failure clears it instead.
             lastUnloadedVisibleDocuments.Value = qObject.visibleDocuments;
         }

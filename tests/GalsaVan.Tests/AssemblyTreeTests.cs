@@ -42,6 +42,7 @@ public class AssemblyTreeTests
         Assert.Equal(2UL, part.calcCountParents());
         Assert.Same(root, part.getRootElement());
         Assert.Equal(3UL, root.CalcCountChildrenRecursive());
+        Assert.Equal(3UL, AssemblyInfoNode.CalcCountChildrenInListRecursive([root]));
     }
 
     [Fact]

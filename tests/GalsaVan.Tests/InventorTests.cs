@@ -46,6 +46,15 @@ public class InventorTests
             Assert.Equal((false, true), (sub.Suppressed, sub.ComponentOccurrence_Enabled));
             Assert.Equal((4, 4), (ServiceOccurrenceReader.worker.enumeratedMax, ServiceOccurrenceReader.worker.enumeratedNow));
 
+            // A read started while another runs is refused and leaves the running one's tree and counters.
+            var running = ServiceOccurrenceReader.readOccurrences(CancellationToken.None);
+            await ServiceOccurrenceReader.readOccurrences(CancellationToken.None);
+            Assert.Equal("Уже идёт другое считывание.", ServiceOccurrenceReader.lastWhyNotReadOccurrences.Value);
+            await running;
+            Assert.Single(ServiceOccurrenceReader.lastAssemblyOccurrences);
+            Assert.Equal((4, 4), (ServiceOccurrenceReader.worker.enumeratedMax, ServiceOccurrenceReader.worker.enumeratedNow));
+            Assert.Equal(ServiceOccurrenceReader.Status.CONNECTED_TO_INVENTOR, ServiceOccurrenceReader.status);
+
             await Assert.ThrowsAnyAsync<OperationCanceledException>(() => ServiceOccurrenceReader.readOccurrences(new CancellationToken(true)));
             Assert.Null(ServiceOccurrenceReader.lastAssemblyOccurrences);
         }

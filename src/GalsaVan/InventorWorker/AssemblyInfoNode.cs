@@ -49,10 +49,10 @@ public class AssemblyInfoNode
     {
         ulong result = 0;
 
+        // Each node's own count already includes the node itself.
         foreach (var assemblyInfoNode in nodes)
         {
             result += assemblyInfoNode.CalcCountChildrenRecursive();
-            result += 1;
         }
 
         return result;
@@ -137,7 +137,6 @@ public class AssemblyInfoNode
             {
                 this.Parent.Children.Remove(this);
             }
-            this.Name = "lol";
         }
 
         foreach(var item in Children)

@@ -136,9 +136,8 @@ namespace GalsaVan.InventorWorker
 			}
 			else
 			{
-				// First event after UNINIT always lands in DISCONNECTED; the next event moves it
-				// to CONNECTED if a document is open.
-				status = Status.DISCONNECTED_TO_INVENTOR;
+				// The first event after UNINIT takes the status from the document open now.
+				status = LiveData.activeAssemblyDocument2.Value != null ? Status.CONNECTED_TO_INVENTOR : Status.DISCONNECTED_TO_INVENTOR;
 			}
 			runEventChange();
 		}
@@ -168,9 +167,16 @@ namespace GalsaVan.InventorWorker
 
 		public static async Task readOccurrences(CancellationToken cancellationToken, bool updateLiveData = true)
 		{
+			var reading = false;
 			try
 			{
-				// The previous tree is dropped before any check, so a refused or failed read
+				// A read already running keeps its tree and counters.
+				if(ServiceOccurrenceReader.status == Status.READING_FROM_INVENTOR)
+				{
+					lastWhyNotReadOccurrences.Value = "Уже идёт другое считывание.";
+					return;
+				}
+				// The previous tree is dropped before the other checks, so a refused or failed read
 				// leaves no stale result.
 				ServiceOccurrenceReader.clear();
 				worker.enumeratedMax = 0;
@@ -186,11 +192,6 @@ namespace GalsaVan.InventorWorker
 					ServiceOccurrenceReader.lastAssemblyOccurrences = null;
 					return;
 				}
-				if(ServiceOccurrenceReader.status == Status.READING_FROM_INVENTOR)
-				{
-					lastWhyNotReadOccurrences.Value = "Уже идёт другое считывание.";
-					return;
-				}
 				if (ServiceOccurrenceReader.status != ServiceOccurrenceReader.Status.CONNECTED_TO_INVENTOR)
 				{
 					lastWhyNotReadOccurrences.Value = "Неправильный статус: " + ServiceOccurrenceReader.status.ToString();
@@ -199,6 +200,8 @@ namespace GalsaVan.InventorWorker
 					return;
 				}
 
+				reading = true;
+				setStatus(Status.READING_FROM_INVENTOR);
 				recurOcur = new ComponentOccurrencesPerebor(cancellationToken);
 				recurOcur.flagReadSuppressed = true;
 				recurOcur.flagReadFullFileName = true;
@@ -240,6 +243,12 @@ namespace GalsaVan.InventorWorker
 			{
 				ServiceOccurrenceReader.clear();
 				throw;
+			}
+			finally
+			{
+				// The document may have changed while reading, which the status did not follow.
+				if (reading)
+					setStatus(LiveData.activeAssemblyDocument2.Value != null ? Status.CONNECTED_TO_INVENTOR : Status.DISCONNECTED_TO_INVENTOR);
 			}
 		}
 

@@ -98,7 +98,8 @@ namespace GalsaVan
             if (screens.Length > 1 && relativeForm != null)
             {
                 var currentScreen = Screen.FromControl(relativeForm);
-                var otherScreen = screens.FirstOrDefault(s => s != currentScreen) ?? screens[0];
+                // FromControl gives a new Screen object; Equals compares the monitors.
+                var otherScreen = screens.FirstOrDefault(s => !s.Equals(currentScreen)) ?? screens[0];
                 return otherScreen.WorkingArea;
             }
             else

@@ -91,6 +91,12 @@ public class HistoryTests(ServerFixture server)
         await page.InvokeAsync(() => page.Find("select").Input("2"));
         page.WaitForAssertion(() => Assert.Equal(5, page.FindAll("table.datagrid tbody tr").Count));
         Assert.Contains("1 - 5 of 6", page.Markup);
+
+        // On the last page a new sort order starts again from the first.
+        await page.InvokeAsync(() => page.Find("button.pagination-item-max").Click());
+        page.WaitForAssertion(() => Assert.Contains("6 - 6 of 6", page.Markup));
+        await page.InvokeAsync(() => page.FindAll("th").Single(th => th.TextContent.StartsWith("docName")).Click());
+        page.WaitForAssertion(() => Assert.Contains("1 - 5 of 6", page.Markup));
         await ClearFilters();
     }
 
@@ -115,5 +121,13 @@ public class HistoryTests(ServerFixture server)
         pager.Find("select").Input("50");
         Assert.Equal(0, changed.NewIndex);
         Assert.Equal(50, changed.RowCountToTakeLimit);
+
+        var empty = context.Render<TablePagination>(parameters => parameters
+            .Add(p => p.RowCountToSkip, 0)
+            .Add(p => p.RowCountTotal, 0)
+            .Add(p => p.RowCountToTakeLimit, 20)
+            .Add(p => p.IndexRowCurChanged, e => changed = e));
+        empty.Find("button.pagination-item-max").Click();
+        Assert.Equal(0, changed.NewIndex);
     }
 }

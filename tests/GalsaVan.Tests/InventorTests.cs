@@ -86,11 +86,32 @@ public class InventorTests
 
             var missing = context.Render<AssemblyView>(parameters => parameters.Add(p => p.fullFileName, top + ".gone"));
             missing.WaitForAssertion(() => Assert.Contains("Не удалось открыть файл", missing.Find(".errorDiv").TextContent));
+
+            // A copy prepared for the node's file shows the source's folder whole.
+            ServiceFileSaving.dictionaryNonDubles[top] = new FileSmartCopier(new FileInfo(top), new FileInfo(top + ".copy"));
+            var withCopy = context.Render<AssemblyView>(parameters => parameters.Add(p => p.fullFileName, top).Add(p => p.node, new AssemblyInfoNode { FullFileName = top }));
+            Assert.StartsWith(Path.GetDirectoryName(top)!, withCopy.Find("a.ALink").TextContent);
+            ServiceFileSaving.dictionaryNonDubles.Remove(top);
         }
         finally
         {
             InventorApplicationsService.inventorApplications.Remove(application);
         }
+    }
+
+    [Fact]
+    public async Task ReadingProgressBarStopsTickingOnceRemoved()
+    {
+        using var context = new BunitContext();
+        var ticks = 0;
+        var bar = context.Render<TbrProgressBar>(parameters => parameters.Add(p => p.OnTick, () => Interlocked.Increment(ref ticks)));
+        await bar.InvokeAsync(() => bar.Instance.Running = true);
+        await TestEnvironment.WaitFor(() => ticks > 0, "a tick");
+
+        await context.DisposeComponentsAsync();
+        var removedAt = ticks;
+        await Task.Delay(1000);
+        Assert.InRange(ticks, removedAt, removedAt + 1);
     }
 
     [Fact]

@@ -91,8 +91,9 @@ namespace GalsaVan.Pages
 			if (dInfo == null) return "Неизвестна2";
 			var fileName = dInfo.ToString();
 			// Each backslash is followed by a line break so a long folder path wraps one folder
-			// per line. The table cells use white-space: pre, which keeps these breaks.
-			var res = fileName.Remove(fileName.Length - 1).Replace("\\", "\\\r\n") + "\\";
+			// per line. The table cells use white-space: pre, which keeps these breaks. Only a root
+			// such as "C:\" ends with a backslash already.
+			var res = fileName.TrimEnd('\\').Replace("\\", "\\\r\n") + "\\";
 			return res;
 		}
 
@@ -225,9 +226,10 @@ namespace GalsaVan.Pages
 					builder.AddAttribute(73, "class", "ALink");
 					builder.AddAttribute(74, "onclick", (Action)(() =>
 					{
-						// The folder path is quoted so explorer receives a path that contains
-						// spaces as a single argument.
-						var args = "/select=\"" + afi.sourceFileInfo.DirectoryName + "\"";
+						// Explorer opens the file's folder with the file selected. The path is
+						// quoted so explorer receives a path that contains spaces as a single
+						// argument.
+						var args = "/select,\"" + afi.sourceFileInfo.FullName + "\"";
 						System.Diagnostics.Process.Start("explorer.exe", args);
 					}));
 					builder.AddContent(75, formatDirectoryInfo(afi.sourceFileInfo));
@@ -271,7 +273,7 @@ namespace GalsaVan.Pages
 					builder.AddAttribute(93, "class", "ALink");
 					builder.AddAttribute(94, "onclick", (Action)(() =>
 					{
-						var args = "/select=\"" + afi.destFileInfo.DirectoryName + "\"";
+						var args = "/select,\"" + afi.destFileInfo.FullName + "\"";
 						System.Diagnostics.Process.Start("explorer.exe", args);
 					}));
 					builder.AddContent(95, formatDirectoryInfo(afi.destFileInfo));

@@ -39,6 +39,11 @@ namespace GalsaVan.Pages
 		List<HistoryFetchResponseRow> GridData { get; set; }=new List<HistoryFetchResponseRow>();
 
 		string lastQueryDebug;
+
+		/// <summary>
+		/// Counts the requests sent, so only the newest one's reply fills the grid.
+		/// </summary>
+		int requestNumber;
 		
 		#region cache
 
@@ -200,7 +205,7 @@ namespace GalsaVan.Pages
 
 			// A new sort order starts the listing from page one.
 			paginationPageIndexTarget=1;
-			_=readRpc();
+			_=readRpc(true);
 		}
 
 		void PageChanged(Blazorise.DataGrid.DataGridPageChangedEventArgs arg)
@@ -211,6 +216,7 @@ namespace GalsaVan.Pages
 
 		async Task readRpc(bool pagination=false)
 		{
+			var thisRequestNumber=++requestNumber;
 			try
 			{
 				errorText1=null;
@@ -222,6 +228,12 @@ namespace GalsaVan.Pages
 				// 500 ограничения grpc сервера, меньше 5 нет смысла
 				if (rowCountToTakeLimit > 500) rowCountToTakeLimit=500;
 				if (rowCountToTakeLimit < 5) rowCountToTakeLimit=5;
+
+				// A page picked here, not in the pager, becomes the rows to skip.
+				if (pagination)
+				{
+					RowCountToSkip=(paginationPageIndexTarget - 1) * rowCountToTakeLimit;
+				}
 
 				if (RowCountToSkip == null)
 				{
@@ -252,6 +264,8 @@ namespace GalsaVan.Pages
 				lastQueryDebug=System.Text.Json.JsonSerializer.Serialize(request, new System.Text.Json.JsonSerializerOptions { WriteIndented=true });
 
 				var query=await MyGrpcClient.client.HistoryFetchAsync(request);
+				// A reply to an older request, e.g. for a shorter filter text, is dropped.
+				if (thisRequestNumber != requestNumber) return;
 
 				GridData=query.Rows.ToList();
 

@@ -8,7 +8,7 @@ namespace GalsaVan.Pages
     /// Popup that runs the CAD selection reader off the UI thread and shows the elapsed seconds,
     /// then the total time once done.
     /// </summary>
-    public class PopUp_readSelection : ComponentBase
+    public class PopUp_readSelection : ComponentBase, IDisposable
     {
         CancellationTokenSource cancellationTokenSource = new CancellationTokenSource();
         TbrPopup popupWorking;
@@ -70,7 +70,7 @@ namespace GalsaVan.Pages
             try
             {
                 // Errors from closing are swallowed so the state update and redraw still run.
-                popupWorking.Close(true);
+                await popupWorking.Close(true);
             }
             catch (Exception) { }
 
@@ -81,6 +81,8 @@ namespace GalsaVan.Pages
         {
             // Cleared so the popup shows the running time again rather than the previous result.
             workCompleteIn = null;
+            // Closing the popup cancelled the last source for good, so each run gets a new one.
+            cancellationTokenSource = new CancellationTokenSource();
             await Show();
             await InvokeAsync(StateHasChanged);
             // The blocking reader runs on a pool thread so the UI stays responsive while awaited.
@@ -116,5 +118,7 @@ namespace GalsaVan.Pages
                 }, null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
             }
         }
+
+        public void Dispose() => intervalUpdateState?.Dispose();
     }
 }

@@ -22,7 +22,7 @@ public class QrCodeRemoteAccess : ComponentBase
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenElement(0, "div");
-        builder.AddAttribute(1, "style", "width: 80vmin; height: 80vmin; position:fixed;left:calc(50vw-40vmin);top:(50vh-40vmin);1background:red");
+        builder.AddAttribute(1, "style", "width: 80vmin; height: 80vmin; position:fixed;left:calc(50vw - 40vmin);top:calc(50vh - 40vmin);1background:red");
         builder.OpenElement(2, "img");
         builder.AddAttribute(3, "src", QrCodeImage);
         builder.AddAttribute(4, "alt", "QR Code");
@@ -47,12 +47,12 @@ public class QrCodeRemoteAccess : ComponentBase
     private void GenerateQrCode()
     {
 
-        var qrGenerator = new QRCodeGenerator();
+        using var qrGenerator = new QRCodeGenerator();
         // Level Q lets the code still read with about a quarter of it damaged.
-        var qrCodeData = qrGenerator.CreateQrCode(Url, QRCodeGenerator.ECCLevel.Q);
-        var qrCode = new QRCode(qrCodeData);
+        using var qrCodeData = qrGenerator.CreateQrCode(Url, QRCodeGenerator.ECCLevel.Q);
+        using var qrCode = new QRCode(qrCodeData);
         // 20 pixels per module; the image is then scaled to fit the box.
-        Bitmap bitmap = qrCode.GetGraphic(20);
+        using Bitmap bitmap = qrCode.GetGraphic(20);
 
         var _ = Convert.ToBase64String(BitmapToBytes(bitmap));
         // A PNG data URI embeds the image in the page, so no file is served.

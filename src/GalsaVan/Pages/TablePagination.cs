@@ -379,9 +379,12 @@ namespace GalsaVan.Pages
 				// When IndexPageMax is null, this comparison is false and the page is not clamped.
 				if (newPage > IndexPageMax)
 					newPage = IndexPageMax;
+				// With no rows the last page is 0, so the page is raised back to the first.
+				if (newPage < IndexPageMin)
+					newPage = IndexPageMin;
 
-				// Skip is derived from the page: page 3 at 20 rows per page skips 40. Pages above
-				// the last are clamped first, but pages below 1 are not.
+				// Skip is derived from the page: page 3 at 20 rows per page skips 40. Pages are
+				// clamped to the first and the last first.
 				RowCountToSkip = (newPage - 1) * RowCountToTakeLimit;
 			}
 			PaginationIndexChangedEventArgs eventArgs =

@@ -9,7 +9,7 @@ namespace GalsaVan.Pages
 	/// it every IntervalSec seconds, so the shown seconds keep advancing without any parent
 	/// re-render.
 	/// </summary>
-	public class TbrProgressBar : ComponentBase
+	public class TbrProgressBar : ComponentBase, IDisposable
 	{
 		protected System.Threading.Timer    _intervalUpdateState;
 		protected DateTime _timestampStarted;
@@ -117,5 +117,10 @@ namespace GalsaVan.Pages
 							Timeout.InfiniteTimeSpan,
 							Timeout.InfiniteTimeSpan);
 		}
+
+		/// <summary>
+		/// The timer goes with the component, so it no longer ticks once the bar leaves the page.
+		/// </summary>
+		public void Dispose() => _intervalUpdateState.Dispose();
 	}
 }

@@ -9,7 +9,7 @@ namespace GalsaVan.Pages
   /// Modal dialog that runs ServiceOccurrenceReader.readOccurrences and shows the count read, the
   /// percentage, the elapsed time and any error. Closing the popup cancels the read.
   /// </summary>
-  public class TreeView1AwaitingReadOccurrences : ComponentBase
+  public class TreeView1AwaitingReadOccurrences : ComponentBase, IDisposable
   {
 
 		private TbrProgressBar tbrProgressBar;
@@ -103,6 +103,8 @@ namespace GalsaVan.Pages
 			// Each run gets a fresh source because afterClose cancels the previous one for good;
 			// the field is read when the popup closes.
 			cancellationTokenSource = new();
+			// The error of an earlier run is not this run's.
+			exceptionText = null;
 			// Show is given redraw=false here, and the first timer tick re-renders immediately
 			// anyway.
 			await Show(false);
@@ -157,5 +159,7 @@ namespace GalsaVan.Pages
 				Timeout.InfiniteTimeSpan);
 			}
 		}
+
+		public void Dispose() => intervalUpdateState?.Dispose();
 	}
 }

@@ -14,7 +14,7 @@ using GalsaVan.InventorWorker;
 /// Progress popup for copying the deduplicated project files into a folder; call doWork with the
 /// target path after the first render so popupWorking and the timer exist.
 /// </summary>
-public class TreeView1Awaiting_saveProjectStep2 : ComponentBase
+public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 {
 	private TbrPopup popupWorking;
 
@@ -302,6 +302,9 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase
 		{
 			exceptionText = ex.Message;
 		}
+		// The work is over, so the redraws stop after this last one.
+		intervalUpdateState.Change(Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
+		await InvokeAsync(StateHasChanged);
 	}
 
 	public void OpenInExporer()
@@ -331,7 +334,7 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase
 
 		try
 		{
-			popupWorking.Close();
+			await popupWorking.Close();
 		}
 		catch (Exception) { }
 
@@ -367,4 +370,6 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase
 			null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
 		}
 	}
+
+	public void Dispose() => intervalUpdateState?.Dispose();
 }

@@ -122,7 +122,7 @@ namespace GalsaVan.Pages
 		/// </summary>
 		[Parameter] public EventCallback<PaginationIndexChangedEventArgs> IndexRowCurChanged { get; set; }
 
-		protected override void BuildRenderTree(RenderTreeBuilder __builder)
+		protected override void BuildRenderTree(RenderTreeBuilder builder)
 		{
 			// Until every value is known, only a single "NO_DATA" button is drawn. Its title lists
 			// which values are null, one per line.
@@ -146,81 +146,81 @@ namespace GalsaVan.Pages
 				// Sequence numbers 0-5 belong to this branch and 6-63 to the other. The style
 				// block after both uses 64 onward, so it keeps the same numbers whichever branch
 				// ran.
-				__builder.OpenElement(0, "fragment");
-				__builder.OpenElement(1, "button");
-				__builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickCur));
-				__builder.AddAttribute(3, "class", "pagination-item-all pagination-item-cur");
-				__builder.AddAttribute(4, "title", title);
-				__builder.AddMarkupContent(5, "\r\n\t\t\tNO_DATA ↺\r\n\t\t");
-				__builder.CloseElement();
-				__builder.CloseElement();
+				builder.OpenElement(0, "fragment");
+				builder.OpenElement(1, "button");
+				builder.AddAttribute(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickCur));
+				builder.AddAttribute(3, "class", "pagination-item-all pagination-item-cur");
+				builder.AddAttribute(4, "title", title);
+				builder.AddMarkupContent(5, "\r\n\t\t\tNO_DATA ↺\r\n\t\t");
+				builder.CloseElement();
+				builder.CloseElement();
 			}
 			else
 			{
-				__builder.OpenElement(6, "div");
-				__builder.AddAttribute(7, "style", "display: flex;\r\n    align-items: center;  justify-content: space-between;");
+				builder.OpenElement(6, "div");
+				builder.AddAttribute(7, "style", "display: flex;\r\n    align-items: center;  justify-content: space-between;");
 
-				__builder.OpenElement(8, "div");
+				builder.OpenElement(8, "div");
 
-				__builder.OpenElement(9, "button");
-				__builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickMin));
-				__builder.AddAttribute(11, "style", "min-width:" + widthMin() + "em");
-				__builder.AddAttribute(12, "class", "pagination-item-all pagination-item-min");
-				__builder.AddAttribute(13, "disabled", !isEnabledMin());
-				__builder.AddContent(14, IndexPageMin);
-				__builder.AddMarkupContent(15, " ⭰\r\n\t\t");
-				__builder.CloseElement();
+				builder.OpenElement(9, "button");
+				builder.AddAttribute(10, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickMin));
+				builder.AddAttribute(11, "style", "min-width:" + widthMin() + "em");
+				builder.AddAttribute(12, "class", "pagination-item-all pagination-item-min");
+				builder.AddAttribute(13, "disabled", !isEnabledMin());
+				builder.AddContent(14, IndexPageMin);
+				builder.AddMarkupContent(15, " ⭰\r\n\t\t");
+				builder.CloseElement();
 
-				__builder.OpenElement(16, "span");
-				__builder.AddAttribute(17, "class", "pagination-padding-all" + (isDecNearMin() ? " pagination-item-displayNone" : ""));
-				__builder.AddContent(18, "···");
-				__builder.CloseElement();
+				builder.OpenElement(16, "span");
+				builder.AddAttribute(17, "class", "pagination-padding-all" + (isDecNearMin() ? " pagination-item-displayNone" : ""));
+				builder.AddContent(18, "···");
+				builder.CloseElement();
 
-				__builder.OpenElement(19, "button");
-				__builder.AddAttribute(20, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickDec));
-				__builder.AddAttribute(21, "class", "pagination-item-all pagination-item-dec" + (isCurNearMin() ? " pagination-item-displayNone" : ""));
-				__builder.AddContent(22, IndexPageCur - 1);
-				__builder.AddMarkupContent(23, " ⭠\r\n\t\t");
-				__builder.CloseElement();
+				builder.OpenElement(19, "button");
+				builder.AddAttribute(20, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickDec));
+				builder.AddAttribute(21, "class", "pagination-item-all pagination-item-dec" + (isCurNearMin() ? " pagination-item-displayNone" : ""));
+				builder.AddContent(22, IndexPageCur - 1);
+				builder.AddMarkupContent(23, " ⭠\r\n\t\t");
+				builder.CloseElement();
 
-				__builder.OpenElement(24, "button");
-				__builder.AddAttribute(25, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickCur));
-				__builder.AddAttribute(26, "class", "pagination-item-all pagination-item-cur");
-				__builder.AddContent(27, IndexPageCur is null ? "NULL" : (object)IndexPageCur);
-				__builder.AddMarkupContent(28, " ↺\r\n\t\t");
-				__builder.CloseElement();
+				builder.OpenElement(24, "button");
+				builder.AddAttribute(25, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickCur));
+				builder.AddAttribute(26, "class", "pagination-item-all pagination-item-cur");
+				builder.AddContent(27, IndexPageCur is null ? "NULL" : (object)IndexPageCur);
+				builder.AddMarkupContent(28, " ↺\r\n\t\t");
+				builder.CloseElement();
 
-				__builder.OpenElement(29, "button");
-				__builder.AddAttribute(30, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickInc));
-				__builder.AddAttribute(31, "class", "pagination-item-all pagination-item-inc" + (isCurNearMax() ? " pagination-item-displayNone" : ""));
-				__builder.AddMarkupContent(32, "\r\n\t\t\t⭢ ");
-				__builder.AddContent(33, IndexPageCur is null ? "NULL" : (object)(IndexPageCur + 1));
-				__builder.CloseElement();
+				builder.OpenElement(29, "button");
+				builder.AddAttribute(30, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickInc));
+				builder.AddAttribute(31, "class", "pagination-item-all pagination-item-inc" + (isCurNearMax() ? " pagination-item-displayNone" : ""));
+				builder.AddMarkupContent(32, "\r\n\t\t\t⭢ ");
+				builder.AddContent(33, IndexPageCur is null ? "NULL" : (object)(IndexPageCur + 1));
+				builder.CloseElement();
 
-				__builder.OpenElement(34, "span");
-				__builder.AddAttribute(35, "class", "pagination-padding-all" + (isIncNearMax() ? " pagination-item-displayNone" : ""));
-				__builder.AddContent(36, "···");
-				__builder.CloseElement();
+				builder.OpenElement(34, "span");
+				builder.AddAttribute(35, "class", "pagination-padding-all" + (isIncNearMax() ? " pagination-item-displayNone" : ""));
+				builder.AddContent(36, "···");
+				builder.CloseElement();
 
-				__builder.OpenElement(37, "button");
-				__builder.AddAttribute(38, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickMax));
-				__builder.AddAttribute(39, "style", "min-width:" + widthMax() + "em");
-				__builder.AddAttribute(40, "disabled", !isEnabledMax());
-				__builder.AddAttribute(41, "class", "pagination-item-all pagination-item-max");
-				__builder.AddMarkupContent(42, "\r\n\t\t\t⭲ ");
-				__builder.AddContent(43, IndexPageMax is null ? "NULL" : (object)IndexPageMax);
-				__builder.CloseElement();
+				builder.OpenElement(37, "button");
+				builder.AddAttribute(38, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, onClickMax));
+				builder.AddAttribute(39, "style", "min-width:" + widthMax() + "em");
+				builder.AddAttribute(40, "disabled", !isEnabledMax());
+				builder.AddAttribute(41, "class", "pagination-item-all pagination-item-max");
+				builder.AddMarkupContent(42, "\r\n\t\t\t⭲ ");
+				builder.AddContent(43, IndexPageMax is null ? "NULL" : (object)IndexPageMax);
+				builder.CloseElement();
 
-				__builder.CloseElement();
+				builder.CloseElement();
 
-				__builder.AddMarkupContent(44, "\r\n\t\t");
+				builder.AddMarkupContent(44, "\r\n\t\t");
 
-				__builder.OpenElement(45, "div");
+				builder.OpenElement(45, "div");
 
-				__builder.OpenElement(46, "select");
-				__builder.AddAttribute(47, "class", "pagination-select");
-				__builder.AddAttribute(48, "value", RowCountToTakeLimit);
-				__builder.AddAttribute(49, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, changeLimit));
+				builder.OpenElement(46, "select");
+				builder.AddAttribute(47, "class", "pagination-select");
+				builder.AddAttribute(48, "value", RowCountToTakeLimit);
+				builder.AddAttribute(49, "oninput", EventCallback.Factory.Create<ChangeEventArgs>(this, changeLimit));
 
 				// The fixed size choices. A page size that is not among them is added and sorted
 				// in, so the select can still show the current value.
@@ -232,20 +232,20 @@ namespace GalsaVan.Pages
 
 				foreach (int i in limitVariants)
 				{
-					__builder.OpenElement(50, "option");
-					__builder.AddAttribute(51, "value", i);
-					__builder.AddContent(52, i);
-					__builder.AddMarkupContent(53, " &#9783;");
-					__builder.CloseElement();
+					builder.OpenElement(50, "option");
+					builder.AddAttribute(51, "value", i);
+					builder.AddContent(52, i);
+					builder.AddMarkupContent(53, " &#9783;");
+					builder.CloseElement();
 				}
-				__builder.CloseElement();
+				builder.CloseElement();
 
-				__builder.AddMarkupContent(54, "\r\n\t\t");
-				__builder.AddMarkupContent(55, "<spa title=\"qwe\\nasd\" style=\"display:none\">🐞</spa>\r\n\t\t");
+				builder.AddMarkupContent(54, "\r\n\t\t");
+				builder.AddMarkupContent(55, "<spa title=\"qwe\\nasd\" style=\"display:none\">🐞</spa>\r\n\t\t");
 
-				__builder.OpenComponent<Blazorise.Span>(56);
-				__builder.AddComponentParameter(57, "class", "pagination-rows-info");
-				__builder.AddAttribute(58, "ChildContent", (RenderFragment)(infoBuilder =>
+				builder.OpenComponent<Blazorise.Span>(56);
+				builder.AddComponentParameter(57, "class", "pagination-rows-info");
+				builder.AddAttribute(58, "ChildContent", (RenderFragment)(infoBuilder =>
 				{
 					// Visible range is 1-based and the upper end is capped at the total. Example:
 					// skip 40, limit 20, total 45 shows "41 - 45 of 45".
@@ -255,18 +255,18 @@ namespace GalsaVan.Pages
 					infoBuilder.AddContent(62, " of ");
 					infoBuilder.AddContent(63, RowCountTotal);
 				}));
-				__builder.CloseComponent();
+				builder.CloseComponent();
 
-				__builder.CloseElement();
+				builder.CloseElement();
 
-				__builder.CloseElement();
+				builder.CloseElement();
 			}
 
-			__builder.OpenElement(64, "style");
-			__builder.AddMarkupContent(65, STYLE_BEFORE_PADDING);
-			__builder.AddContent(66, WIDTH_PADDING_EM);
-			__builder.AddMarkupContent(67, STYLE_AFTER_PADDING);
-			__builder.CloseElement();
+			builder.OpenElement(64, "style");
+			builder.AddMarkupContent(65, STYLE_BEFORE_PADDING);
+			builder.AddContent(66, WIDTH_PADDING_EM);
+			builder.AddMarkupContent(67, STYLE_AFTER_PADDING);
+			builder.CloseElement();
 		}
 
 		/// <summary>

@@ -16,31 +16,30 @@ namespace GalsaVan.Pages
 		protected TimeSpan _elapsedTime;
 		protected bool     _Running;
 
-		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
 		{
 			if (this.Visible)
 			{
-				__builder.OpenElement(0, "div");
-				__builder.AddAttribute(1, "onclick", new Action(() => { InvokeAsync(() => { StateHasChanged(); }); }));
-				__builder.OpenComponent<Blazorise.Progress>(2);
-				__builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+				builder.OpenElement(0, "div");
+				builder.AddAttribute(1, "onclick", new Action(() => { InvokeAsync(() => { StateHasChanged(); }); }));
+				builder.OpenComponent<Blazorise.Progress>(2);
+				builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((progressBuilder) =>
 				{
-					__builder2.OpenComponent<Blazorise.ProgressBar>(4);
-					__builder2.AddComponentParameter(5, "Value", (object)((int?)((int)this.Value)));
+					progressBuilder.OpenComponent<Blazorise.ProgressBar>(4);
+					progressBuilder.AddComponentParameter(5, "Value", (object)((int?)((int)this.Value)));
 					// Error takes priority over Running, so a failed run stays red even if it is
 					// never stopped; a stopped run without error shows as success.
-					__builder2.AddComponentParameter(6, "Color", (object)((Error) ? (Blazorise.Color.Danger) : ((Running) ? Blazorise.Color.Default : Blazorise.Color.Success)));
-					__builder2.AddComponentParameter(7, "Animated", (object)(Running));
-					__builder2.AddComponentParameter(8, "Striped", (object)(Running));
-					__builder2.AddAttribute(9, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
+					progressBuilder.AddComponentParameter(6, "Color", (object)((Error) ? (Blazorise.Color.Danger) : ((Running) ? Blazorise.Color.Default : Blazorise.Color.Success)));
+					progressBuilder.AddComponentParameter(7, "Animated", (object)(Running));
+					progressBuilder.AddComponentParameter(8, "Striped", (object)(Running));
+					progressBuilder.AddAttribute(9, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((barBuilder) =>
 					{
-						var __builder4 = __builder3;
-						__builder4.AddContent(10, $"{ElapsedSeconds.TotalSeconds:F2} сек");
+						barBuilder.AddContent(10, $"{ElapsedSeconds.TotalSeconds:F2} сек");
 					}));
-					__builder2.CloseComponent();
+					progressBuilder.CloseComponent();
 				}));
-				__builder.CloseComponent();
-				__builder.CloseElement();
+				builder.CloseComponent();
+				builder.CloseElement();
 			}
 		}
 

@@ -14,9 +14,9 @@ namespace GalsaVan.Pages
 	public class TbrTreeView : ComponentBase
 	{
 
-		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
 		{
-			__builder.AddMarkupContent(0, "<h3>TbrTreeView</h3>");
+			builder.AddMarkupContent(0, "<h3>TbrTreeView</h3>");
 		}
 	}
 }

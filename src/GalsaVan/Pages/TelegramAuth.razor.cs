@@ -12,17 +12,17 @@ namespace GalsaVan.Pages
 	[Route("/telegram_auth")]
 	public class TelegramAuth : ComponentBase
 	{
-		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
 		{
-			__builder.AddMarkupContent(0, "<h3>TelegramAuth</h3>\n");
-			__builder.OpenComponent<Blazorise.Button>(1);
-			__builder.AddComponentParameter(2, "class", "button-29");
-			__builder.AddComponentParameter(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new Action(login)));
-			__builder.AddAttribute(4, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+			builder.AddMarkupContent(0, "<h3>TelegramAuth</h3>\n");
+			builder.OpenComponent<Blazorise.Button>(1);
+			builder.AddComponentParameter(2, "class", "button-29");
+			builder.AddComponentParameter(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new Action(login)));
+			builder.AddAttribute(4, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((buttonBuilder) =>
 			{
-				__builder2.AddContent(5, "auth");
+				buttonBuilder.AddContent(5, "auth");
 			}));
-			__builder.CloseComponent();
+			builder.CloseComponent();
 		}
 		void login()
 		{

@@ -19,58 +19,58 @@ namespace GalsaVan.Pages
 
 		private System.Threading.Timer intervalUpdateState;
 
-		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
+		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder builder)
 		{
-			__builder.OpenComponent<TbrPopup>(0);
-			__builder.AddAttribute(1, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) =>
+			builder.OpenComponent<TbrPopup>(0);
+			builder.AddAttribute(1, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((popupBuilder) =>
 			{
-				__builder2.AddMarkupContent(2, "<h3>Идёт считывание сборок из Инвентора в программу</h3>\n\t");
-				__builder2.AddContent(3, ServiceOccurrenceReader.lastWhyNotReadOccurrences.Value);
-				__builder2.AddMarkupContent(4, "\n\n\t<br>\n\n\tСчитано ");
-				__builder2.AddContent(5, ServiceOccurrenceReader.worker.enumeratedNow);
-				__builder2.AddContent(6, " / ");
-				__builder2.AddContent(7, ServiceOccurrenceReader.worker.enumeratedMax);
-				__builder2.AddMarkupContent(8, " сборок\n");
+				popupBuilder.AddMarkupContent(2, "<h3>Идёт считывание сборок из Инвентора в программу</h3>\n\t");
+				popupBuilder.AddContent(3, ServiceOccurrenceReader.lastWhyNotReadOccurrences.Value);
+				popupBuilder.AddMarkupContent(4, "\n\n\t<br>\n\n\tСчитано ");
+				popupBuilder.AddContent(5, ServiceOccurrenceReader.worker.enumeratedNow);
+				popupBuilder.AddContent(6, " / ");
+				popupBuilder.AddContent(7, ServiceOccurrenceReader.worker.enumeratedMax);
+				popupBuilder.AddMarkupContent(8, " сборок\n");
 				if (exceptionText != null)
 				{
-					__builder2.OpenElement(9, "div");
-					__builder2.OpenComponent<ErrorDiv>(10);
-					__builder2.AddAttribute(11, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
+					popupBuilder.OpenElement(9, "div");
+					popupBuilder.OpenComponent<ErrorDiv>(10);
+					popupBuilder.AddAttribute(11, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((errorBuilder) =>
 					{
-						__builder3.AddMarkupContent(12, "\n\t\t\t\tНе получилось сделать потому, что ошибка:\n\t\t\t\t<hr>\n\t\t\t\t");
-						__builder3.OpenElement(13, "pre");
-						__builder3.AddContent(14, exceptionText);
-						__builder3.CloseElement();
+						errorBuilder.AddMarkupContent(12, "\n\t\t\t\tНе получилось сделать потому, что ошибка:\n\t\t\t\t<hr>\n\t\t\t\t");
+						errorBuilder.OpenElement(13, "pre");
+						errorBuilder.AddContent(14, exceptionText);
+						errorBuilder.CloseElement();
 					}));
-					__builder2.CloseComponent();
-					__builder2.AddMarkupContent(15, "\n\n\t\t\t");
-					__builder2.OpenComponent<Blazorise.Button>(16);
-					__builder2.AddComponentParameter(17, "class", "button-29");
-					__builder2.AddComponentParameter(18, "style", "width:100%;background:red;");
-					__builder2.AddComponentParameter(19, "disabled", false);
-					__builder2.AddComponentParameter(20, "onclick", new Func<Task>(() => Close()));
-					__builder2.AddComponentParameter(21, "title", "Закрыть");
-					__builder2.AddAttribute(22, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
+					popupBuilder.CloseComponent();
+					popupBuilder.AddMarkupContent(15, "\n\n\t\t\t");
+					popupBuilder.OpenComponent<Blazorise.Button>(16);
+					popupBuilder.AddComponentParameter(17, "class", "button-29");
+					popupBuilder.AddComponentParameter(18, "style", "width:100%;background:red;");
+					popupBuilder.AddComponentParameter(19, "disabled", false);
+					popupBuilder.AddComponentParameter(20, "onclick", new Func<Task>(() => Close()));
+					popupBuilder.AddComponentParameter(21, "title", "Закрыть");
+					popupBuilder.AddAttribute(22, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((buttonBuilder) =>
 					{
-						__builder3.AddMarkupContent(23, "<div class=\"divIconCancel\"></div>&nbsp;\n\t\t\t\tЗакрыть окно\n\t\t\t");
+						buttonBuilder.AddMarkupContent(23, "<div class=\"divIconCancel\"></div>&nbsp;\n\t\t\t\tЗакрыть окно\n\t\t\t");
 					}));
-					__builder2.CloseComponent();
-					__builder2.CloseElement();
+					popupBuilder.CloseComponent();
+					popupBuilder.CloseElement();
 				}
-				__builder2.OpenComponent<Blazorise.Div>(24);
-				__builder2.AddComponentParameter(25, "style", "font-size:500%");
-				__builder2.AddAttribute(26, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder3) =>
+				popupBuilder.OpenComponent<Blazorise.Div>(24);
+				popupBuilder.AddComponentParameter(25, "style", "font-size:500%");
+				popupBuilder.AddAttribute(26, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((barBuilder) =>
 				{
-					__builder3.OpenComponent<TbrProgressBar>(27);
-					__builder3.AddComponentParameter(28, "Value", (object)((double)tbrProgressBar_Value));
-					__builder3.AddComponentParameter(29, "Visible", (object)true);
-					__builder3.AddComponentReferenceCapture(30, (__value) => { tbrProgressBar = (TbrProgressBar)__value; });
-					__builder3.CloseComponent();
+					barBuilder.OpenComponent<TbrProgressBar>(27);
+					barBuilder.AddComponentParameter(28, "Value", (object)((double)tbrProgressBar_Value));
+					barBuilder.AddComponentParameter(29, "Visible", (object)true);
+					barBuilder.AddComponentReferenceCapture(30, (component) => { tbrProgressBar = (TbrProgressBar)component; });
+					barBuilder.CloseComponent();
 				}));
-				__builder2.CloseComponent();
+				popupBuilder.CloseComponent();
 			}));
-			__builder.AddComponentReferenceCapture(31, (__value) => { popupWorking = (TbrPopup)__value; });
-			__builder.CloseComponent();
+			builder.AddComponentReferenceCapture(31, (component) => { popupWorking = (TbrPopup)component; });
+			builder.CloseComponent();
 		}
 
 		public async Task Show(bool redraw=true)

@@ -92,7 +92,7 @@ namespace GalsaVan.GrpcNamespace
                 LastResponsePacket = await client.GetSessionFuncAsync(
                     grpcRequest, null, deadline, cancellationToken);
 
-                if ((long)grpcRequest.Multiplier1 * (long)grpcRequest.Multiplier2 != LastResponsePacket.Multiplied)
+                if ((long)grpcRequest.Multiplier1 * grpcRequest.Multiplier2 != LastResponsePacket.Multiplied)
                 {
                     throw new Exception("Wrong multiplayer in ping!!!");
                 }

@@ -151,7 +151,7 @@ namespace GalsaVan.Pages
 			builder.AddMarkupContent(28, "\n");
 			builder.OpenElement(29, "li");
 			builder.AddContent(30, "DocumentType = ");
-			builder.AddContent(31, (object)docInfo?.DocumentType);
+			builder.AddContent(31, docInfo?.DocumentType);
 			builder.CloseElement();
 			builder.AddMarkupContent(32, "\n");
 			builder.OpenElement(33, "li");
@@ -166,7 +166,7 @@ namespace GalsaVan.Pages
 			builder.AddMarkupContent(40, "\n");
 			builder.OpenElement(41, "li");
 			builder.AddContent(42, "IsModifiable = ");
-			builder.AddContent(43, (object)docInfo?.IsModifiable);
+			builder.AddContent(43, docInfo?.IsModifiable);
 			builder.CloseElement();
 			builder.AddMarkupContent(44, "\n\n\n<br>\n<br>");
 

@@ -39,16 +39,16 @@ namespace GalsaVan.Pages
             builder.AddContent(9, query_vba1_service.timestampEnd.ToStringSecNoThrow());
 
             builder.AddMarkupContent(10, "\n<br>countRequestBegin = ");
-            builder.AddContent(11, (object)query_vba1_service.countRequestBegin);
+            builder.AddContent(11, query_vba1_service.countRequestBegin);
 
             builder.AddMarkupContent(12, "\n<br>countRequestEndOk = ");
-            builder.AddContent(13, (object)query_vba1_service.countRequestEndOk);
+            builder.AddContent(13, query_vba1_service.countRequestEndOk);
 
             builder.AddMarkupContent(14, "\n<br>countRequestEndError = ");
-            builder.AddContent(15, (object)query_vba1_service.countRequestEndError);
+            builder.AddContent(15, query_vba1_service.countRequestEndError);
 
             builder.AddMarkupContent(16, "\n<br>hiddenError = ");
-            builder.AddContent(17, (object)query_vba1_service.hiddenError);
+            builder.AddContent(17, query_vba1_service.hiddenError);
 
             builder.AddMarkupContent(18, "\n<br>textError = ");
             // The red block is drawn only when there is error text; otherwise the label stays
@@ -62,10 +62,10 @@ namespace GalsaVan.Pages
             }
 
             builder.AddMarkupContent(22, "<br>hiddenOk = ");
-            builder.AddContent(23, (object)query_vba1_service.hiddenOk);
+            builder.AddContent(23, query_vba1_service.hiddenOk);
 
             builder.AddMarkupContent(24, "\n<br>countRefreshed = ");
-            builder.AddContent(25, (object)countRefreshed);
+            builder.AddContent(25, countRefreshed);
         }
 
         private async void refresh(object? state)

@@ -26,12 +26,12 @@ namespace GalsaVan.Pages
 				builder.AddAttribute(3, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((progressBuilder) =>
 				{
 					progressBuilder.OpenComponent<Blazorise.ProgressBar>(4);
-					progressBuilder.AddComponentParameter(5, "Value", (object)((int?)((int)this.Value)));
+					progressBuilder.AddComponentParameter(5, "Value", (int)Value);
 					// Error takes priority over Running, so a failed run stays red even if it is
 					// never stopped; a stopped run without error shows as success.
-					progressBuilder.AddComponentParameter(6, "Color", (object)((Error) ? (Blazorise.Color.Danger) : ((Running) ? Blazorise.Color.Default : Blazorise.Color.Success)));
-					progressBuilder.AddComponentParameter(7, "Animated", (object)(Running));
-					progressBuilder.AddComponentParameter(8, "Striped", (object)(Running));
+					progressBuilder.AddComponentParameter(6, "Color", Error ? Blazorise.Color.Danger : Running ? Blazorise.Color.Default : Blazorise.Color.Success);
+					progressBuilder.AddComponentParameter(7, "Animated", Running);
+					progressBuilder.AddComponentParameter(8, "Striped", Running);
 					progressBuilder.AddAttribute(9, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((barBuilder) =>
 					{
 						barBuilder.AddContent(10, $"{ElapsedSeconds.TotalSeconds:F2} сек");

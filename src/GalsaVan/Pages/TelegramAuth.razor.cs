@@ -17,7 +17,7 @@ namespace GalsaVan.Pages
 			builder.AddMarkupContent(0, "<h3>TelegramAuth</h3>\n");
 			builder.OpenComponent<Blazorise.Button>(1);
 			builder.AddComponentParameter(2, "class", "button-29");
-			builder.AddComponentParameter(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>((object)this, new Action(login)));
+			builder.AddComponentParameter(3, "onclick", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, login));
 			builder.AddAttribute(4, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((buttonBuilder) =>
 			{
 				buttonBuilder.AddContent(5, "auth");

@@ -62,8 +62,8 @@ namespace GalsaVan.Pages
 				popupBuilder.AddAttribute(26, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((barBuilder) =>
 				{
 					barBuilder.OpenComponent<TbrProgressBar>(27);
-					barBuilder.AddComponentParameter(28, "Value", (object)((double)tbrProgressBar_Value));
-					barBuilder.AddComponentParameter(29, "Visible", (object)true);
+					barBuilder.AddComponentParameter(28, "Value", (double)tbrProgressBar_Value);
+					barBuilder.AddComponentParameter(29, "Visible", true);
 					barBuilder.AddComponentReferenceCapture(30, (component) => { tbrProgressBar = (TbrProgressBar)component; });
 					barBuilder.CloseComponent();
 				}));

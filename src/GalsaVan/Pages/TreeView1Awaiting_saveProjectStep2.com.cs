@@ -97,7 +97,7 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 		builder.OpenComponent<ErrorDiv>(12);
 		// The error box is visible only when exceptionText is set, so per-file exceptions listed
 		// below stay hidden until doWork records a summary.
-		builder.AddComponentParameter(13, "visible", (bool?)(exceptionText is not null));
+		builder.AddComponentParameter(13, "visible", exceptionText is not null);
 		builder.AddAttribute(14, "ChildContent", (RenderFragment)(errorBuilder =>
 		{
 			errorBuilder.AddContent(15, exceptionText);

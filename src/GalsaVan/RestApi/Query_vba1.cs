@@ -168,7 +168,7 @@ public class Query_vba1
                 return false;
 
             ResponseObject t = (ResponseObject)other;
-            List<Coincidence> ssOther = whyDifference((ResponseObject)other)!;
+            List<Coincidence> ssOther = whyDifference(t)!;
             List<Coincidence> ssThis = t.whyDifference(this)!;
             if(ssOther.Count != 0 || ssThis.Count != 0)
                 return false;

@@ -13,8 +13,7 @@ namespace GalsaVan
             TimeSpan epochTimeSpan = new TimeSpan(new DateTime(1970, 1, 1).Ticks);
             TimeSpan currTimeSpan = new TimeSpan(DateTime.UtcNow.Ticks);
             TimeSpan span1970 = currTimeSpan - epochTimeSpan;
-            double rez = span1970.TotalSeconds;
-            return rez;
+            return span1970.TotalSeconds;
         }
         public string ToStringSecNoThrow()
         {
@@ -37,8 +36,7 @@ namespace GalsaVan
             var now = GetUtcNowSeconds();
             if(!timestamp.HasValue)
                 return null;
-            var dt = now - timestamp.Value;
-            return dt;
+            return now - timestamp.Value;
         }
         public void Start()
         {

@@ -123,7 +123,6 @@ public partial class CalbetoAssemblyFileName
 	/// <exception cref="System.Exception"></exception>
     public bool SetNumberVer(string? s)
     {
-        var oldValue = this.NumberVer;
         // Both null and "" clear the version.
         if (s == null || s.Length == 0) return SetNumberVer((int?)null);
         
@@ -260,10 +259,9 @@ public partial class CalbetoAssemblyFileName
 			catch (System.Exception) { }
 		}
 		// далее дополнительное имя
-		var randomTempOther = temp;
 		// This assigns the field directly, so the result is not checked against
 		// regexHumanUnderstandNameValidate as SetOther would check it.
-		Other = randomTempOther;
+		Other = temp;
 	}
 
 	/// <summary>
@@ -307,8 +305,7 @@ public partial class CalbetoAssemblyFileName
         if (!f1.NumberVer.HasValue) f1.NumberVer = 2; // Если версии не было, то ставится 2.
         else
         {
-            var xlint = f1.NumberVer.GetValueOrDefault(1);
-            f1.NumberVer = xlint +1;
+            f1.NumberVer = f1.NumberVer.GetValueOrDefault(1) + 1;
         }
         return f1;
     }
@@ -327,8 +324,7 @@ public partial class CalbetoAssemblyFileName
 				chainIndexesString += "." + chainIndex.ToString();
         // For project "P", chain 10 and 12, link "7", version 4, Other "x" and extension "jpg",
         // the result is "P.10.12-7_В4_x.jpg". An empty Other still leaves the "_" before the dot.
-        var export = $"{ProjectShortName}{chainIndexesString}{(NumberLink != null ? "-" + NumberLink : "")}{(NumberVer!= null ? $"_В{NumberVer}" : "")}_{Other}.{Extension}";
-		return export;
+        return $"{ProjectShortName}{chainIndexesString}{(NumberLink != null ? "-" + NumberLink : "")}{(NumberVer!= null ? $"_В{NumberVer}" : "")}_{Other}.{Extension}";
 	}
 
 

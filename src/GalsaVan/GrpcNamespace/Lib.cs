@@ -30,8 +30,7 @@ namespace GalsaVan.GrpcNamespace
             {
                 // A child missing from filter is dropped together with its whole subtree.
                 if (filter != null && !filter.Contains(child)) continue;
-                var convchild = TraverseChildrenRecursiveForward(child, filter);
-                res.Children.Add(convchild);
+                res.Children.Add(TraverseChildrenRecursiveForward(child, filter));
             }
             return res;
         }
@@ -46,8 +45,7 @@ namespace GalsaVan.GrpcNamespace
             res.Name = node.Name;
             foreach (var child in node.Children)
             {
-                var convchild = ConvertInventorNodeToGrpcNode(child);
-                res.Children.Add(convchild);
+                res.Children.Add(ConvertInventorNodeToGrpcNode(child));
             }
             return res;
         }

@@ -272,9 +272,7 @@ public class AssemblyInfoNode
 
     public AssemblyInfoNode ExportFiltered(System.Collections.Generic.List<AssemblyInfoNode> filter)
     {
-        var result = this.ShallowCopy();
-        
-        return result;
+        return this.ShallowCopy();
     }
 
     public string getFileName()

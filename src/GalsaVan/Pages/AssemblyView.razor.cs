@@ -89,12 +89,11 @@ namespace GalsaVan.Pages
 				return "Неизвестна";
 			var dInfo = fi.Directory;
 			if (dInfo == null) return "Неизвестна2";
-			var fileName = dInfo.ToString();
+			var directoryName = dInfo.ToString();
 			// Each backslash is followed by a line break so a long folder path wraps one folder
 			// per line. The table cells use white-space: pre, which keeps these breaks. Only a root
 			// such as "C:\" ends with a backslash already.
-			var res = fileName.TrimEnd('\\').Replace("\\", "\\\r\n") + "\\";
-			return res;
+			return directoryName.TrimEnd('\\').Replace("\\", "\\\r\n") + "\\";
 		}
 
 

@@ -107,7 +107,6 @@ namespace GalsaVan.Pages
 				// throws here, which is why callers pass "" instead.
 				if (!_inputFilterDocumentName.Equals(value))
 				{
-					var old = _inputFilterDocumentName;
 					_inputFilterDocumentName = value;
 
 					// The returned task is discarded, so a slow or failing save neither blocks
@@ -132,7 +131,6 @@ namespace GalsaVan.Pages
 			{
 				if (!_inputFilterUserName.Equals(value))
 				{
-					var old = _inputFilterUserName;
 					_inputFilterUserName = value;
 
 					_=SettingsRegistry.Set(

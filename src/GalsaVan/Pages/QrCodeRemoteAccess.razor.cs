@@ -54,9 +54,8 @@ public class QrCodeRemoteAccess : ComponentBase
         // 20 pixels per module; the image is then scaled to fit the box.
         using Bitmap bitmap = qrCode.GetGraphic(20);
 
-        var _ = Convert.ToBase64String(BitmapToBytes(bitmap));
         // A PNG data URI embeds the image in the page, so no file is served.
-        QrCodeImage = $"data:image/png;base64,{_}";
+        QrCodeImage = $"data:image/png;base64,{Convert.ToBase64String(BitmapToBytes(bitmap))}";
     }
 
     private byte[] BitmapToBytes(Bitmap bitmap)

@@ -213,8 +213,6 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 			await Show();
 			await InvokeAsync(StateHasChanged);
 
-			var filesCount = ServiceFileSaving.dictionaryNonDubles.Count;
-
 			// Leaves two cores free but never uses fewer than two workers; for example 8 cores
 			// gives 6, 2 cores gives 2.
 			workThreadsCount = Math.Max(System.Environment.ProcessorCount-2, 2);
@@ -228,7 +226,6 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 			{
 				MaxDegreeOfParallelism = workThreadsCount  // Maximum concurrent threads
 			};
-			var dd = ServiceFileSaving.dictionaryNonDubles;
 
 
 			await Parallel.ForEachAsync(ServiceFileSaving.dictionaryNonDubles, parallelOptions,

@@ -160,7 +160,7 @@ public partial class CalbetoAssemblyFileName
 		// This goes through the setter, so the default name must itself match
 		// regexProjectShortNameValidate.
 		SetProjectShortName("_projectShortName");
-		for (int i = 0; i < 5; ++i)
+		for (int i = 0; i < ChainIndexes.Length; ++i)
 			ChainIndexes[i] = null;
 		NumberVer = null;
 		NumberLink = null;

@@ -97,10 +97,9 @@ public class Query_vba1
             private static double getUtcNowSeconds()
             {
                 var baseDate = new DateTime(1970, 1, 1).Ticks;
-                var c2 = new TimeSpan(baseDate);
-                var c1 = new TimeSpan(DateTime.UtcNow.Ticks);
-                var c3 = c1 - c2;
-                return c3.TotalSeconds;
+                var epochTimeSpan = new TimeSpan(baseDate);
+                var nowTimeSpan = new TimeSpan(DateTime.UtcNow.Ticks);
+                return (nowTimeSpan - epochTimeSpan).TotalSeconds;
             }
             
             /// <summary>
@@ -116,8 +115,8 @@ public class Query_vba1
                 // The timestamp is Unix seconds in UTC. For example, 86400 becomes 1970-01-02
                 // 00:00 UTC before it is converted to the local zone.
                 DateTime baseDate = new DateTime(1970, 1, 1, 0, 0, 0, 0);
-                var userTime1 = baseDate.AddSeconds(timestamp);
-                var userTime = TimeZoneInfo.ConvertTimeFromUtc(userTime1, TimeZoneInfo.Local);
+                var utcTime = baseDate.AddSeconds(timestamp);
+                var userTime = TimeZoneInfo.ConvertTimeFromUtc(utcTime, TimeZoneInfo.Local);
                 return userTime.ToShortDateString() + " " + userTime.ToShortTimeString();
             }
         }
@@ -142,16 +141,16 @@ public class Query_vba1
         /// </summary>
         public List<Coincidence> whyDifference(ResponseObject other)
         {
-            List<Coincidence> jj = new List<Coincidence>();
+            List<Coincidence> difference = new List<Coincidence>();
             foreach (var item in other._coincidencesDictionary)
             {
                 if (_coincidencesDictionary.ContainsKey(item.Key) == false)
                 {
-                    jj.Add(item.Value);
+                    difference.Add(item.Value);
                 }
             }
 
-            return jj;
+            return difference;
         }
         
 
@@ -167,10 +166,10 @@ public class Query_vba1
             if(other.GetType() != this.GetType())
                 return false;
 
-            ResponseObject t = (ResponseObject)other;
-            List<Coincidence> ssOther = whyDifference(t)!;
-            List<Coincidence> ssThis = t.whyDifference(this)!;
-            if(ssOther.Count != 0 || ssThis.Count != 0)
+            ResponseObject otherResponse = (ResponseObject)other;
+            List<Coincidence> onlyInOther = whyDifference(otherResponse)!;
+            List<Coincidence> onlyInThis = otherResponse.whyDifference(this)!;
+            if(onlyInOther.Count != 0 || onlyInThis.Count != 0)
                 return false;
 
             return true;
@@ -270,31 +269,29 @@ public class Query_vba1
         {
             ResponseObject newScanResult = new ResponseObject();
             newScanResult.importJson(jsonStringResult);
-            List<ResponseObject.Coincidence> removedCoincidences = new List<ResponseObject.Coincidence>();
             List<ResponseObject.Coincidence> addedCoincidences = new List<ResponseObject.Coincidence>();
+            List<ResponseObject.Coincidence> removedCoincidences = new List<ResponseObject.Coincidence>();
             // On the first response, or after a failed one, every coincidence is new and none is
             // gone.
             if (LastResponseResult.Value != null)
             {
-                removedCoincidences = LastResponseResult.Value.whyDifference(newScanResult);
-                addedCoincidences = newScanResult.whyDifference(LastResponseResult.Value);
+                addedCoincidences = LastResponseResult.Value.whyDifference(newScanResult);
+                removedCoincidences = newScanResult.whyDifference(LastResponseResult.Value);
             }
             else
             {
-                removedCoincidences = new ResponseObject().whyDifference(newScanResult);
+                addedCoincidences = new ResponseObject().whyDifference(newScanResult);
             }
 
             // whyDifference lists what the argument has and this object lacks, so
-            // removedCoincidences holds the coincidences that are new in this response. The
+            // addedCoincidences holds the coincidences that are new in this response. The
             // balloon and the event fire only for those, and only with a handler attached.
-            if (removedCoincidences.Count != 0 && eventCoincidencesChange != null)
+            if (addedCoincidences.Count != 0 && eventCoincidencesChange != null)
             {
                 Program.form1.notifyIcon1.ShowBalloonTip(30000, "Calbeto Inventor CRM. Внимание!",
                     "Открыт тот же документ на другом компьютере.",
                     ToolTipIcon.Warning);
-                // The two lists swap names here too, so the handler gets the gone ones in Deleted
-                // and the new ones in Added.
-                eventCoincidencesChange(new CoincidencesChangedEventArgs(addedCoincidences, removedCoincidences));
+                eventCoincidencesChange(new CoincidencesChangedEventArgs(removedCoincidences, addedCoincidences));
             }
 
             LastResponseResult.set(newScanResult);

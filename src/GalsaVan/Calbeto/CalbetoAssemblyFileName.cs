@@ -201,7 +201,7 @@ public partial class CalbetoAssemblyFileName
 		SetProjectShortName(temp.Substring(0, i)); temp = temp.Substring(i + 1);
 
 		// далее цепочка - 10.12.12.34.34
-		for (int maxChainIndexSize = 0; maxChainIndexSize < ChainIndexes.Length; ++maxChainIndexSize)
+		for (int chainIndexCount = 0; chainIndexCount < ChainIndexes.Length; ++chainIndexCount)
 		{
 			// Any of the four separators ends an index, but only a dot continues the chain. For
 			// "10.12-7_В4_x" the chain is 10 and 12, and "7_В4_x" is left for the link and
@@ -210,16 +210,16 @@ public partial class CalbetoAssemblyFileName
 			if (closedIndex == -1) {
 				// If no separator remains, the rest of the text is not taken as an index. Reaching
 				// this point with fewer than two indexes is an error.
-				if (maxChainIndexSize >= 2) break; // нет ошибки
+				if (chainIndexCount >= 2) break; // нет ошибки
 				throw new System.Exception("Не может быть меньше 2 чисел цепи индекса.");
             }
 			var closedChar = temp[closedIndex];
-			if (maxChainIndexSize >= ChainIndexes.Length)
+			if (chainIndexCount >= ChainIndexes.Length)
 				throw new System.Exception("Не может быть больше " + ChainIndexes.Length + " чисел цепи индекса.");
-            var randomTempNumber = temp.Substring(0, closedIndex);
+            var indexText = temp.Substring(0, closedIndex);
 			// Indexes fill the array from position 0, and unused slots keep the null set by
 			// Clear().
-			ChainIndexes[maxChainIndexSize] = new ChainIndexType(randomTempNumber);
+			ChainIndexes[chainIndexCount] = new ChainIndexType(indexText);
             temp = temp.Substring(closedIndex+1);
 			if (closedChar != '.') break;
         }
@@ -227,34 +227,34 @@ public partial class CalbetoAssemblyFileName
 		i = temp.IndexOfAny(['.','-','_',' ']); // обрезаем до первого .-_ пробела. Вдруг после них В?
 		if (i != -1)
 		{
-			var randomTempNumber = temp.Substring(0, i);
+			var linkText = temp.Substring(0, i);
 			// Any exception in this block leaves temp uncut, so the segment is read again as a
 			// possible version or as part of Other.
 			try
 			{
-				SetNumberLink(randomTempNumber);
-				if (randomTempNumber.Length == 0) throw new System.Exception("Не может быть В без номера");
-				temp = temp.Substring(randomTempNumber.Length + 1);
+				SetNumberLink(linkText);
+				if (linkText.Length == 0) throw new System.Exception("Не может быть В без номера");
+				temp = temp.Substring(linkText.Length + 1);
 			} catch (System.Exception) { }
 		}
 		// далее версия
 		i = temp.IndexOfAny(['.', '-', '_', ' ']); // обрезаем до первого .-_ пробела. Вдруг после них В?
 		if (i != -1)
 		{
-			var randomTempNumber = temp.Substring(0, i);
+			var versionText = temp.Substring(0, i);
 			try
 			{
 				// A version segment must start with the letter 'В'. Any other first character
 				// leaves the segment to Other.
-				if (randomTempNumber[0] != 'В') throw new Exception("Это не версия");
-				randomTempNumber = randomTempNumber.Substring(1,randomTempNumber.Length-1);
-				if (randomTempNumber.Length == 0) throw new System.Exception("Не может быть В без номера");
+				if (versionText[0] != 'В') throw new Exception("Это не версия");
+				versionText = versionText.Substring(1,versionText.Length-1);
+				if (versionText.Length == 0) throw new System.Exception("Не может быть В без номера");
 				// Int32.Parse throws on non-digits or on values past Int32.MaxValue. The catch
 				// below then keeps the whole segment in Other.
-				SetNumberVer(randomTempNumber);
+				SetNumberVer(versionText);
 				// The +2 skips the letter and the separator. For "В4_x", "4" is parsed and temp
 				// becomes "x".
-				temp = temp.Substring(randomTempNumber.Length + 2);
+				temp = temp.Substring(versionText.Length + 2);
 			}
 			catch (System.Exception) { }
 		}
@@ -300,14 +300,14 @@ public partial class CalbetoAssemblyFileName
 	{
         // A shallow clone shares the ChainIndexes array with this instance, so changing an index
         // in one changes the other.
-        var f1 = this.ShallowClone();
+        var newVersion = this.ShallowClone();
         // копирование создаёт нормальную версию, без использования конструктора по умолчанию. Потому нужно всё равно следить, чтобы всё было согласованно и корректно!
-        if (!f1.NumberVer.HasValue) f1.NumberVer = 2; // Если версии не было, то ставится 2.
+        if (!newVersion.NumberVer.HasValue) newVersion.NumberVer = 2; // Если версии не было, то ставится 2.
         else
         {
-            f1.NumberVer = f1.NumberVer.GetValueOrDefault(1) + 1;
+            newVersion.NumberVer = newVersion.NumberVer.GetValueOrDefault(1) + 1;
         }
-        return f1;
+        return newVersion;
     }
 
 

@@ -17,7 +17,7 @@ namespace GalsaVan.GrpcNamespace
         public static string? lastExceptionString = null;
         public static DateTime LastSessionChangeTimestampUtc { get; private set; } = new DateTime();
         public static DateTime LastResponseTimestampUtcRequired { get; private set; } = new DateTime(); // время последней попытки отправить запрос на сервер
-        public static DateTime LastResponseTimestampUtcSucess { get; private set; } = new DateTime(); //  время последнего ответа сервера
+        public static DateTime LastResponseTimestampUtcSuccess { get; private set; } = new DateTime(); //  время последнего ответа сервера
         public static DateTime LastResponseTimestampUtcReceived { get; private set; } = new DateTime(); // последняя метка времени, когда ответ был получен (хоть с ошибкой)
 
         private static bool _serviceEnabled = false;
@@ -96,7 +96,7 @@ namespace GalsaVan.GrpcNamespace
                 {
                     throw new Exception("Wrong multiplayer in ping!!!");
                 }
-                LastResponseTimestampUtcSucess = DateTime.UtcNow;
+                LastResponseTimestampUtcSuccess = DateTime.UtcNow;
                 // ByteString.Equals compares the byte content.
                 if (!lastSessionId.Equals(LastResponsePacket.SessionId))
                 {

@@ -37,7 +37,7 @@ public class AssemblyInfoNode
     {
         ulong result = 0;
         // The forward walk calls the action on this node as well, so a single leaf returns 1.
-        TraverseChildrenRecursiveForward(AssemblyInfoNode =>
+        TraverseChildrenRecursiveForward(node =>
         {
             result++;
         });
@@ -421,12 +421,12 @@ public class AssemblyInfoNode
     }
 
 
-    public static void SortListRecursiveByContains(List<AssemblyInfoNode> listForSorting, List<AssemblyInfoNode> containListPrivamary, List<AssemblyInfoNode> containListSecondary)
+    public static void SortListRecursiveByContains(List<AssemblyInfoNode> listForSorting, List<AssemblyInfoNode> containListPrimary, List<AssemblyInfoNode> containListSecondary)
     {
         SortListRecursive(listForSorting, (a, b) =>
         {
-            bool aIsContains = containListPrivamary.Contains(a);
-            bool bIsContains = containListPrivamary.Contains(b);
+            bool aIsContains = containListPrimary.Contains(a);
+            bool bIsContains = containListPrimary.Contains(b);
 
 
             // A node found in the primary list sorts before one that is not. Two nodes both in the

@@ -210,24 +210,24 @@ namespace GalsaVan.InventorWorker
 				{
 				};
 				
-				var d = LiveData.activeAssemblyDocument2.Value;
+				var document = LiveData.activeAssemblyDocument2.Value;
 				var result = await recurOcur.startList(LiveData.activeAssemblyDocument2.Value.ComponentDefinition.Occurrences);
 				
 
 				// Wraps the top-level occurrences in one root named after the document, so the
 				// stored list always has exactly one element.
-				var ttt  = new AssemblyInfoNode();
-				ttt.Name = d.DisplayName;
-				ttt.FullFileName = d.FullFileName;
+				var root = new AssemblyInfoNode();
+				root.Name = document.DisplayName;
+				root.FullFileName = document.FullFileName;
 				foreach(var a in result)
 				{
-					ttt.addChildren(a);
+					root.addChildren(a);
 				}
 				// With updateLiveData false the tree is built and discarded, and
 				// lastAssemblyOccurrences stays null from clear().
 				if (updateLiveData)
 				{
-					ServiceOccurrenceReader.lastAssemblyOccurrences = new List<AssemblyInfoNode> { ttt };
+					ServiceOccurrenceReader.lastAssemblyOccurrences = new List<AssemblyInfoNode> { root };
 				}
 
 				lastWhyNotReadOccurrences.Value = null;
@@ -252,7 +252,7 @@ namespace GalsaVan.InventorWorker
 			}
 		}
 
-		public static string readQwe2()
+		public static string readProgress()
 		{
 			// Progress text such as "Считано 3/10 сборок" also replaces the reason shown to other
 			// screens.

@@ -200,7 +200,7 @@ namespace GalsaVan.Pages
 				builder.OpenElement(55, "div");
 				// The copy table appears only when a copy has been prepared for this node's file.
 				// Otherwise an empty div is rendered.
-				if (ServiceFileSaving.dictionaryNonDubles.TryGetValue(node.FullFileName, out FileSmartCopier afi))
+				if (ServiceFileSaving.dictionaryNonDubles.TryGetValue(node.FullFileName, out FileSmartCopier copier))
 				{
 					builder.OpenElement(56, "span");
 					builder.OpenElement(57, "BR");
@@ -208,10 +208,10 @@ namespace GalsaVan.Pages
 					builder.AddMarkupContent(58, "\n\t\t\t\t");
 					builder.AddMarkupContent(59, "<h4>Копирование файла подготовлено</h4>\n\t\t\t\tИмя файла: ");
 					builder.OpenElement(60, "u");
-					builder.AddContent(61, afi.sourceFileInfo.Name);
+					builder.AddContent(61, copier.sourceFileInfo.Name);
 					builder.CloseElement();
 					builder.AddMarkupContent(62, "\n\t\t\t\t<br>\n\t\t\t\t");
-					builder.AddContent(63, afi.isFilesLikeEquals ? "Файлы совпадают" : "Файлы различаются");
+					builder.AddContent(63, copier.isFilesLikeEquals ? "Файлы совпадают" : "Файлы различаются");
 					builder.AddMarkupContent(64, "\n\t\t\t\t");
 					builder.OpenElement(65, "table");
 					builder.AddAttribute(66, "class", "AssemblyViewTable");
@@ -228,20 +228,20 @@ namespace GalsaVan.Pages
 						// Explorer opens the file's folder with the file selected. The path is
 						// quoted so explorer receives a path that contains spaces as a single
 						// argument.
-						var args = "/select,\"" + afi.sourceFileInfo.FullName + "\"";
+						var args = "/select,\"" + copier.sourceFileInfo.FullName + "\"";
 						System.Diagnostics.Process.Start("explorer.exe", args);
 					}));
-					builder.AddContent(75, formatDirectoryInfo(afi.sourceFileInfo));
+					builder.AddContent(75, formatDirectoryInfo(copier.sourceFileInfo));
 					builder.CloseElement();
 					builder.CloseElement();
 					builder.AddMarkupContent(76, "\n\t\t\t\t\t\t\t");
 					builder.OpenElement(77, "td");
 					// The Exists, length and date cells stay empty when the file is missing, so a
 					// destination not yet copied shows blanks.
-					if (afi.sourceFileInfo.Exists)
+					if (copier.sourceFileInfo.Exists)
 					{
 						builder.OpenElement(78, "span");
-						builder.AddContent(79, afi.sourceFileInfo.Exists);
+						builder.AddContent(79, copier.sourceFileInfo.Exists);
 						builder.CloseElement();
 					}
 					builder.CloseElement();
@@ -250,17 +250,17 @@ namespace GalsaVan.Pages
 					// When source and destination lengths match, this cell spans both rows and the
 					// destination row leaves out its length cell. The rowspan here and the check
 					// on isSameLength below must stay in step, or the table columns shift.
-					builder.AddAttribute(82, "rowspan", afi.isSameLength ? 2 : 1);
-					if (afi.sourceFileInfo.Exists)
-						builder.AddContent(83, afi.sourceFileInfo.Length);
+					builder.AddAttribute(82, "rowspan", copier.isSameLength ? 2 : 1);
+					if (copier.sourceFileInfo.Exists)
+						builder.AddContent(83, copier.sourceFileInfo.Length);
 					builder.CloseElement();
 					builder.AddMarkupContent(84, "\n\t\t\t\t\t\t\t");
 					builder.OpenElement(85, "td");
 					// The same pairing as the length column, driven by isSameLastWriteTime and
 					// matched by the check further down.
-					builder.AddAttribute(86, "rowspan", afi.isSameLastWriteTime ? 2 : 1);
-					if (afi.sourceFileInfo.Exists)
-						builder.AddContent(87, afi.sourceFileInfo.LastWriteTime.ToString("yyyy-MM-dd\r\nHH:mm:ss"));
+					builder.AddAttribute(86, "rowspan", copier.isSameLastWriteTime ? 2 : 1);
+					if (copier.sourceFileInfo.Exists)
+						builder.AddContent(87, copier.sourceFileInfo.LastWriteTime.ToString("yyyy-MM-dd\r\nHH:mm:ss"));
 					builder.CloseElement();
 					builder.CloseElement();
 
@@ -272,31 +272,31 @@ namespace GalsaVan.Pages
 					builder.AddAttribute(93, "class", "ALink");
 					builder.AddAttribute(94, "onclick", (Action)(() =>
 					{
-						var args = "/select,\"" + afi.destFileInfo.FullName + "\"";
+						var args = "/select,\"" + copier.destFileInfo.FullName + "\"";
 						System.Diagnostics.Process.Start("explorer.exe", args);
 					}));
-					builder.AddContent(95, formatDirectoryInfo(afi.destFileInfo));
+					builder.AddContent(95, formatDirectoryInfo(copier.destFileInfo));
 					builder.CloseElement();
 					builder.CloseElement();
 					builder.AddMarkupContent(96, "\n\t\t\t\t\t\t\t");
 					builder.OpenElement(97, "td");
-					if (afi.destFileInfo.Exists)
-						builder.AddContent(98, afi.destFileInfo.Exists);
+					if (copier.destFileInfo.Exists)
+						builder.AddContent(98, copier.destFileInfo.Exists);
 					builder.CloseElement();
 					// Leaving this cell out is required when isSameLength is true, because the
 					// source row's length cell already spans into this row.
-					if (!afi.isSameLength)
+					if (!copier.isSameLength)
 					{
 						builder.OpenElement(99, "td");
-						if (afi.destFileInfo.Exists)
-							builder.AddContent(100, afi.destFileInfo.Length);
+						if (copier.destFileInfo.Exists)
+							builder.AddContent(100, copier.destFileInfo.Length);
 						builder.CloseElement();
 					}
-					if (!afi.isSameLastWriteTime)
+					if (!copier.isSameLastWriteTime)
 					{
 						builder.OpenElement(101, "td");
-						if (afi.destFileInfo.Exists)
-							builder.AddContent(102, afi.destFileInfo.LastWriteTime.ToString("yyyy-MM-dd\r\nHH:mm:ss"));
+						if (copier.destFileInfo.Exists)
+							builder.AddContent(102, copier.destFileInfo.LastWriteTime.ToString("yyyy-MM-dd\r\nHH:mm:ss"));
 						builder.CloseElement();
 					}
 					builder.CloseElement();

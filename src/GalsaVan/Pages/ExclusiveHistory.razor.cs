@@ -56,7 +56,7 @@ namespace GalsaVan.Pages
 		/// Default maps to an empty string, but it is never sent, because Default is left out
 		/// before the lookup.
 		/// </summary>
-		Dictionary<SortDirection,string> dictoinarySortingOrder=new Dictionary<SortDirection,string>() {
+		Dictionary<SortDirection,string> dictionarySortingOrder=new Dictionary<SortDirection,string>() {
 			{ SortDirection.Default, "" },
 			{ SortDirection.Ascending, "ASC" },
 			{ SortDirection.Descending, "DESC" }
@@ -64,7 +64,7 @@ namespace GalsaVan.Pages
 
 		#region errors
 
-		string errorText1;
+		string errorText;
 
 		#endregion
 		#region pagination options
@@ -217,7 +217,7 @@ namespace GalsaVan.Pages
 			var thisRequestNumber=++requestNumber;
 			try
 			{
-				errorText1=null;
+				errorText=null;
 
 				// Without a stored limit the page asks for 25 rows, then clamps the value to
 				// 5..500 (e.g. 1000 becomes 500 and 2 becomes 5).
@@ -254,7 +254,7 @@ namespace GalsaVan.Pages
 				if (cache_SortChanged_SortDirection != null && cache_SortChanged_SortDirection != SortDirection.Default)
 				{
 					request.SortFieldName=cache_SortChanged_ColumnFieldName;
-					request.SortFieldDirection=(cache_SortChanged_SortDirection == null) ? null : dictoinarySortingOrder.GetValueOrDefault(cache_SortChanged_SortDirection.Value);
+					request.SortFieldDirection=(cache_SortChanged_SortDirection == null) ? null : dictionarySortingOrder.GetValueOrDefault(cache_SortChanged_SortDirection.Value);
 				}
 
 				// Indented JSON of the last request, shown in the hidden debug block of the
@@ -281,7 +281,7 @@ namespace GalsaVan.Pages
 			{
 				// Any failure, the remote call included, only shows its message above the grid;
 				// the rows from the previous load stay on screen.
-				errorText1=ex.Message;
+				errorText=ex.Message;
 				await InvokeAsync(StateHasChanged);
 			}
 		}

@@ -29,15 +29,15 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 
 	private List<SkipReason> skipReasons = new List<SkipReason>();
 
-	private object lock1 = new object();
+	private object workersLock = new object();
 
 	/// <summary>
-	/// Returns a copy taken under lock1 so rendering can enumerate it while workers may add
+	/// Returns a copy taken under workersLock so rendering can enumerate it while workers may add
 	/// reasons.
 	/// </summary>
-	private List<SkipReason> getThreadSafeSkipResons()
+	private List<SkipReason> getThreadSafeSkipReasons()
 	{
-		lock (lock1)
+		lock (workersLock)
 		{
 			return skipReasons.ToList();
 		}
@@ -142,13 +142,13 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 				builder.AddMarkupContent(33, "<br>\r\n\t\t\t\t\t");
 				builder.OpenElement(34, "button");
 				builder.AddAttribute(35, "class", "button-29");
-				builder.AddAttribute(36, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenInExporer()));
+				builder.AddAttribute(36, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenInExplorer()));
 				builder.AddMarkupContent(37, "\r\n\t\t\t\t\t\tОткрыть директорию куда копирование в Explorer.\r\n\t\t\t\t\t");
 				builder.CloseElement();
 				builder.CloseElement();
 			}
 
-			foreach (var skip in getThreadSafeSkipResons())
+			foreach (var skip in getThreadSafeSkipReasons())
 			{
 				builder.OpenElement(38, "li");
 				builder.AddMarkupContent(39, "Причина пропуска: ");
@@ -247,7 +247,7 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 							}
 							catch (Exception ex){}
 
-							var fullnameCopySourceFile = pair.Value.destFileInfo.FullName;
+							var copiedFileFullName = pair.Value.destFileInfo.FullName;
 							// Opens the copy visibly in the shared Inventor instance; a failure
 							// lands in exceptions and the file is not counted.
 							LiveData.inventorApplication2.Value.Documents.Open(pair.Value.destFileInfo.FullName, true);
@@ -257,8 +257,8 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 								try
 								{
 									var visDocASM = (AssemblyDocument)visDoc;
-									if (fullnameCopySourceFile.Equals(visDocASM.FullFileName ?? "")
-										&& fullnameCopySourceFile.EndsWith(".iam"))
+									if (copiedFileFullName.Equals(visDocASM.FullFileName ?? "")
+										&& copiedFileFullName.EndsWith(".iam"))
 									{
 										break;
 									}
@@ -266,9 +266,9 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 								catch(Exception ex) {}
 							}
 
-							// Increment under lock1 because several workers update the shared
+							// Increment under workersLock because several workers update the shared
 							// counter.
-							lock(lock1)
+							lock(workersLock)
 							{
 								ServiceFileSaving.fileCountCur = (ServiceFileSaving.fileCountCur??0)+1;
 							}
@@ -304,7 +304,7 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 		await InvokeAsync(StateHasChanged);
 	}
 
-	public void OpenInExporer()
+	public void OpenInExplorer()
 	{
 		// The /select switch makes Explorer open the parent folder with the target selected.
 		string path = $"/select, \"{_savePath}\"";

@@ -59,9 +59,9 @@ public class Query_vba1Documents2
 
         public void importJsonElement(JsonElement jsonElement)
         {
-            var tt1 = jsonElement.GetProperty("allDocuments");
+            var allDocuments = jsonElement.GetProperty("allDocuments");
             sqlRows.Clear();
-            foreach (JsonElement item in tt1.EnumerateArray())
+            foreach (JsonElement item in allDocuments.EnumerateArray())
             {
                 SqlRow row = new SqlRowExt(item);
                 sqlRows.Add(row);
@@ -81,10 +81,10 @@ public class Query_vba1Documents2
     {
         string jsonQuery = System.Text.Json.JsonSerializer.Serialize(queryObject);
         string jsonStringResult = await vba1Documents2.doRequest(jsonQuery);
-        ResponseObject? superVar1 = new ResponseObject();
+        ResponseObject? responseObject = new ResponseObject();
         try
         {
-            superVar1.importJson(jsonStringResult);
+            responseObject.importJson(jsonStringResult);
         }
         catch (System.Exception e)
         {
@@ -93,7 +93,7 @@ public class Query_vba1Documents2
             throw new Exception("Не удалось сделать запрос 44 на сервер.\r\nОшибка: " + e.Message + "\r\n query: " + JsonSerializer.Serialize(queryObject) + "\r\n Ответ: " + jsonStringResult) ;
         }
 
-        return superVar1;
+        return responseObject;
     }
 
     private UInt64 id;

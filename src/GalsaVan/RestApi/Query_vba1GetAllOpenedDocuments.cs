@@ -39,9 +39,9 @@ public class Query_vba1GetAllOpenedDocuments
         /// </summary>
         public void importJsonElement(JsonElement jsonElement)
         {
-            var tt1 = jsonElement.GetProperty("allDocuments");
+            var allDocuments = jsonElement.GetProperty("allDocuments");
             sqlRows.Clear();
-            foreach (JsonElement item in tt1.EnumerateArray())
+            foreach (JsonElement item in allDocuments.EnumerateArray())
             {
                 SqlRow row = new SqlRow();
                 row.id = ParseJson.jsonParseUInt64(item, "id");
@@ -63,10 +63,10 @@ public class Query_vba1GetAllOpenedDocuments
     {
         string jsonQuery = System.Text.Json.JsonSerializer.Serialize(queryObject);
         string jsonStringResult = await vba1GetAllOpenedDocuments.doRequest(jsonQuery);
-        ResponseObject? superVar1 = new ResponseObject();
+        ResponseObject? responseObject = new ResponseObject();
         try
         {
-            superVar1.importJson(jsonStringResult);
+            responseObject.importJson(jsonStringResult);
         }
         catch (System.Exception e)
         {
@@ -74,7 +74,7 @@ public class Query_vba1GetAllOpenedDocuments
             throw new Exception("Не удалось сделать запрос 44 на сервер.\r\nОшибка: " + e.Message + "\r\n query: " + JsonSerializer.Serialize(queryObject) + "\r\n Ответ: " + jsonStringResult) ;
         }
 
-        return superVar1;
+        return responseObject;
     }
     
     static public TbrExchangeJson vba1GetAllOpenedDocuments = new TbrExchangeJson(CalbetoComHttpsClient.sharedClient, "vba1GetAllOpenedDocuments.json");

@@ -35,21 +35,21 @@ public class RestApiTests(ServerFixture server)
         Console.SetOut(output);
         try
         {
-            await TestEnvironment.WaitFor(() => LiveData.inventorApplication2.Value == application, "Inventor");
-            await service.readJson2();
+            await TestEnvironment.WaitFor(() => LiveData.inventorApplication.Value == application, "Inventor");
+            await service.readJson();
             await otherComputerReports(document);
-            await service.readJson2();
+            await service.readJson();
             Assert.Contains("Принято документов: 1, совпадений: 1", service.textResult);
             Assert.Contains(balloon, output.ToString());
 
             // An answer that could not be read leaves no last result, so the next one's
             // coincidences are new again.
             Query_vba1.LastResponseResult.Value = null;
-            await service.readJson2();
+            await service.readJson();
             Assert.Equal(3, output.ToString().Split(balloon).Length);
 
             await otherComputerReports();
-            await service.readJson2();
+            await service.readJson();
             Assert.Contains("совпадений: 0", service.textResult);
             Assert.Equal(3, output.ToString().Split(balloon).Length);
         }
@@ -66,7 +66,7 @@ public class RestApiTests(ServerFixture server)
     {
         var service = Services.query_vba1_service;
         var ok = service.countRequestEndOk;
-        await service.readJson2();
+        await service.readJson();
         Assert.Equal(ok + 1, service.countRequestEndOk);
         Assert.Contains("Принято документов", service.textResult);
         Assert.NotNull(service.lastRequestSeconds);
@@ -77,7 +77,7 @@ public class RestApiTests(ServerFixture server)
         try
         {
             var errors = service.countRequestEndError;
-            await service.readJson2();
+            await service.readJson();
             Assert.Equal(errors + 1, service.countRequestEndError);
             Assert.NotNull(service.textError);
             Assert.Equal(0UL, service.countQueriesNow.Value);

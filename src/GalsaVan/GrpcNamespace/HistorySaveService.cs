@@ -34,7 +34,7 @@ namespace GalsaVan.GrpcNamespace
         {
             try
             {
-                var application = LiveData.inventorApplication2.Value;
+                var application = LiveData.inventorApplication.Value;
                 if (application == null) return;
                 var request = new HistorySaveRequest { UserName = Settings.userName.Value ?? "" };
                 foreach (Inventor._Document document in application.Documents)

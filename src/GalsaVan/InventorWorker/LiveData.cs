@@ -7,9 +7,9 @@ namespace GalsaVan.InventorWorker
     /// </summary>
     public static class LiveData
     {
-        public static readonly SuperVar2<Inventor.Application?> inventorApplication2 = new();
-        public static readonly SuperVar2<bool> inventorApplicationConnected2 = new();
-        public static readonly SuperVar2<AssemblyDocument?> activeAssemblyDocument2 = new();
+        public static readonly SuperVar2<Inventor.Application?> inventorApplication = new();
+        public static readonly SuperVar2<bool> inventorApplicationConnected = new();
+        public static readonly SuperVar2<AssemblyDocument?> activeAssemblyDocument = new();
 
         private static System.Threading.Timer? timer;
 
@@ -28,9 +28,9 @@ namespace GalsaVan.InventorWorker
             {
                 var application = InventorApplicationsService.inventorApplications.FirstOrDefault();
                 var document = application?.ActiveDocument;
-                inventorApplication2.Value = application;
-                inventorApplicationConnected2.Value = application != null;
-                activeAssemblyDocument2.Value = document?.DocumentType == DocumentTypeEnum.kAssemblyDocumentObject ? (AssemblyDocument)document : null;
+                inventorApplication.Value = application;
+                inventorApplicationConnected.Value = application != null;
+                activeAssemblyDocument.Value = document?.DocumentType == DocumentTypeEnum.kAssemblyDocumentObject ? (AssemblyDocument)document : null;
             }
             catch (Exception e)
             {

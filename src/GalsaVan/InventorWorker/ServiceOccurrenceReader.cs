@@ -57,8 +57,8 @@ namespace GalsaVan.InventorWorker
         {
 			// Called once on subscription so the status leaves UNINIT without waiting for the
 			// first document change.
-			LiveData.activeAssemblyDocument2.eventChange += ActiveAssemblyDocument2_eventChange;
-			ActiveAssemblyDocument2_eventChange(null, null);
+			LiveData.activeAssemblyDocument.eventChange += ActiveAssemblyDocument_eventChange;
+			ActiveAssemblyDocument_eventChange(null, null);
         }
 
 		/// <summary>
@@ -67,7 +67,7 @@ namespace GalsaVan.InventorWorker
 		/// </summary>
 		public static string whyCanNotDoRead()
 		{
-			if (!LiveData.inventorApplicationConnected2.Value)
+			if (!LiveData.inventorApplicationConnected.Value)
 				return "не запущено приложение Autodesk.Inventor(2024)";
 			switch (status)
 			{
@@ -111,25 +111,25 @@ namespace GalsaVan.InventorWorker
 		}
 		
 
-		private static void ActiveAssemblyDocument2_eventChange(object sender, SuperVar2Readonly<AssemblyDocument>.PropertyChangedEventArgs2 e)
+		private static void ActiveAssemblyDocument_eventChange(object sender, SuperVar2Readonly<AssemblyDocument>.PropertyChangedEventArgs2 e)
 		{
 			
 
 			// While reading, a document change does not alter the status.
 			if(status == Status.READING_FROM_INVENTOR)
 			{
-				if (LiveData.activeAssemblyDocument2.Value == null)
+				if (LiveData.activeAssemblyDocument.Value == null)
 				{
 				}
 			}else if(status == Status.DISCONNECTED_TO_INVENTOR)
 			{
-				if (LiveData.activeAssemblyDocument2.Value != null)
+				if (LiveData.activeAssemblyDocument.Value != null)
 				{
 					setStatus( Status.CONNECTED_TO_INVENTOR );
 				}
 			}else if (status == Status.CONNECTED_TO_INVENTOR)
 			{
-				if (LiveData.activeAssemblyDocument2.Value == null)
+				if (LiveData.activeAssemblyDocument.Value == null)
 				{
 					setStatus(Status.DISCONNECTED_TO_INVENTOR);
 				}
@@ -137,7 +137,7 @@ namespace GalsaVan.InventorWorker
 			else
 			{
 				// The first event after UNINIT takes the status from the document open now.
-				status = LiveData.activeAssemblyDocument2.Value != null ? Status.CONNECTED_TO_INVENTOR : Status.DISCONNECTED_TO_INVENTOR;
+				status = LiveData.activeAssemblyDocument.Value != null ? Status.CONNECTED_TO_INVENTOR : Status.DISCONNECTED_TO_INVENTOR;
 			}
 			runEventChange();
 		}
@@ -186,7 +186,7 @@ namespace GalsaVan.InventorWorker
 			lastWhyNotReadOccurrences.Value = "Начинаем считывание сборок";
 
 				// А здесь документ нам нужен:
-				if (LiveData.activeAssemblyDocument2.get() == null || ServiceOccurrenceReader.status == Status.DISCONNECTED_TO_INVENTOR)
+				if (LiveData.activeAssemblyDocument.get() == null || ServiceOccurrenceReader.status == Status.DISCONNECTED_TO_INVENTOR)
 				{
 					lastWhyNotReadOccurrences.Value = "Не удаётся подключиться к открытому документу Инвентор.";
 					ServiceOccurrenceReader.lastAssemblyOccurrences = null;
@@ -210,8 +210,8 @@ namespace GalsaVan.InventorWorker
 				{
 				};
 				
-				var document = LiveData.activeAssemblyDocument2.Value;
-				var result = await recurOcur.startList(LiveData.activeAssemblyDocument2.Value.ComponentDefinition.Occurrences);
+				var document = LiveData.activeAssemblyDocument.Value;
+				var result = await recurOcur.startList(LiveData.activeAssemblyDocument.Value.ComponentDefinition.Occurrences);
 				
 
 				// Wraps the top-level occurrences in one root named after the document, so the
@@ -248,7 +248,7 @@ namespace GalsaVan.InventorWorker
 			{
 				// The document may have changed while reading, which the status did not follow.
 				if (reading)
-					setStatus(LiveData.activeAssemblyDocument2.Value != null ? Status.CONNECTED_TO_INVENTOR : Status.DISCONNECTED_TO_INVENTOR);
+					setStatus(LiveData.activeAssemblyDocument.Value != null ? Status.CONNECTED_TO_INVENTOR : Status.DISCONNECTED_TO_INVENTOR);
 			}
 		}
 

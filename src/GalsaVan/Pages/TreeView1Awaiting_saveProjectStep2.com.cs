@@ -250,9 +250,9 @@ public class TreeView1Awaiting_saveProjectStep2 : ComponentBase, IDisposable
 							var copiedFileFullName = pair.Value.destFileInfo.FullName;
 							// Opens the copy visibly in the shared Inventor instance; a failure
 							// lands in exceptions and the file is not counted.
-							LiveData.inventorApplication2.Value.Documents.Open(pair.Value.destFileInfo.FullName, true);
+							LiveData.inventorApplication.Value.Documents.Open(pair.Value.destFileInfo.FullName, true);
 
-							foreach (var visDoc in LiveData.inventorApplication2.Value.Documents.VisibleDocuments)
+							foreach (var visDoc in LiveData.inventorApplication.Value.Documents.VisibleDocuments)
 							{
 								try
 								{

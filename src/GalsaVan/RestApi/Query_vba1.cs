@@ -26,7 +26,7 @@ public class Query_vba1
         {
             maxOldSeconds = Settings.timeoutOtherComputerDisconnected.Value == null ? null : (ulong)Settings.timeoutOtherComputerDisconnected.Value;
             userName = Settings.userName.Value;
-            visibleDocuments = LiveData.inventorApplication2.Value?.Documents.VisibleDocuments.Cast<Inventor._Document>().Select(document => document.FullFileName).ToList() ?? new List<string>();
+            visibleDocuments = LiveData.inventorApplication.Value?.Documents.VisibleDocuments.Cast<Inventor._Document>().Select(document => document.FullFileName).ToList() ?? new List<string>();
         }
         
         /// <summary>

@@ -13,7 +13,7 @@ public class Query_vba1_service : RequestServiceTemplate
             if (Services.query_vba1_service.countQueriesNow.Value != 0) return;
             try
             {
-                await Services.query_vba1_service.readJson2();
+                await Services.query_vba1_service.readJson();
             }
             catch (Exception)
             {
@@ -21,7 +21,7 @@ public class Query_vba1_service : RequestServiceTemplate
         }, null, TimeSpan.Zero, TimeSpan.FromSeconds(1));
     }
    
-    public async Task readJson2()
+    public async Task readJson()
     {
         // This instance is built fresh with the documents Inventor shows now, and is stored as the
         // last sent set.

@@ -286,25 +286,24 @@ namespace GalsaVan.Pages
 			}
 		}
 
-		static string Utf8ToWindows1251(string utf8String)
+		static string Utf8ToAscii(string utf8String)
 		{
 			// Создаем объекты кодировок UTF-8 и ASCII
 			Encoding utf8=new UTF8Encoding();
 			// The target is ASCII, so every character outside ASCII becomes a replacement
 			// character.
-			Encoding win1251=Encoding.ASCII;
+			Encoding ascii=Encoding.ASCII;
 
 			// Конвертируем строку из UTF-8 в ASCII
 			byte[] utf8Bytes=utf8.GetBytes(utf8String);
-			byte[] win1251Bytes=Encoding.Convert(
+			byte[] asciiBytes=Encoding.Convert(
 				utf8,
-				win1251,
+				ascii,
 				utf8Bytes
 			);
 
 			// Получаем строку из байтов в кодировке ASCII
-			string win1251String=win1251.GetString(win1251Bytes);
-			return win1251String;
+			return ascii.GetString(asciiBytes);
 		}
 
 		#endregion

@@ -92,23 +92,12 @@ public class Query_vba1
             }
             
             /// <summary>
-            /// Seconds since 1970-01-01 in UTC, as a fraction, built by subtracting tick counts.
-            /// </summary>
-            private static double getUtcNowSeconds()
-            {
-                var baseDate = new DateTime(1970, 1, 1).Ticks;
-                var epochTimeSpan = new TimeSpan(baseDate);
-                var nowTimeSpan = new TimeSpan(DateTime.UtcNow.Ticks);
-                return (nowTimeSpan - epochTimeSpan).TotalSeconds;
-            }
-            
-            /// <summary>
             /// Age of the sighting in seconds. A negative result means the server timestamp is
             /// ahead of the local clock.
             /// </summary>
             public double getSecondsOffset()
             {
-                return getUtcNowSeconds() - timestamp;
+                return TbrTimestamp.GetUtcNowSeconds() - timestamp;
             }
             public string ToStringLocalTime()
             {

@@ -211,7 +211,7 @@ namespace GalsaVan.InventorWorker
 				};
 				
 				var document = LiveData.activeAssemblyDocument.Value;
-				var result = await recurOcur.startList(LiveData.activeAssemblyDocument.Value.ComponentDefinition.Occurrences);
+				var result = await recurOcur.startList(document.ComponentDefinition.Occurrences);
 				
 
 				// Wraps the top-level occurrences in one root named after the document, so the
